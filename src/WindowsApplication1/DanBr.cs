@@ -30,7 +30,7 @@ namespace WindowsApplication1
 			//чекирање и на матичен и на данок
 			try
 			{
-				Convert.ToInt64(di.getContentString(),c);
+				Convert.ToInt64(di.getContentString(),ci);
 				if(danocen_broj(di.getContentString()))
 					return true;
 				else
@@ -61,8 +61,8 @@ namespace WindowsApplication1
 				else
 					n=1000;
 
-				DateTime EMBG = new DateTime(n+Convert.ToInt16(em.Substring(4,3),c),Convert.ToInt16(em.Substring(2,2),c),Convert.ToInt16(em.Substring(0,2),c));
-				DateTime B = new DateTime(Convert.ToInt16(godina,c),Convert.ToInt16(mesec,c),1);
+				DateTime EMBG = new DateTime(n+Convert.ToInt16(em.Substring(4,3),ci),Convert.ToInt16(em.Substring(2,2),ci),Convert.ToInt16(em.Substring(0,2),ci));
+				DateTime B = new DateTime(Convert.ToInt16(godina,ci),Convert.ToInt16(mesec,ci),1);
 				EMBG=EMBG.AddYears(15);
 				EMBG=EMBG.AddDays(1);
 				if(B.CompareTo(EMBG)<0)
@@ -95,7 +95,7 @@ namespace WindowsApplication1
 					if(s.Equals("9999999999999"))
 						return false;
 					else
-						if(Convert.ToInt16(s.Substring(0,1),c)<4)
+						if(Convert.ToInt16(s.Substring(0,1),ci)<4)
 						{//матичен број
 							mod11 mk= new mod11("","");
 							if(mk.licen_maticen(s))
@@ -110,7 +110,7 @@ namespace WindowsApplication1
 							i=0;
 							while(i<len-1)
 							{
-								zbir+=Convert.ToInt16(s.Substring(i,1),c)*mult;
+								zbir+=Convert.ToInt16(s.Substring(i,1),ci)*mult;
 								mult--;
 								if(mult<2)//бидејќи се множи само со 7-2
 									mult=7;
@@ -120,7 +120,7 @@ namespace WindowsApplication1
 							if(zbir==11 || zbir==10)
 								zbir=0;
 							
-							if(zbir!=Convert.ToInt16(s.Substring(len-1,1),c))
+							if(zbir!=Convert.ToInt16(s.Substring(len-1,1),ci))
 								return false;//danok greška
 							else
 								return true;//validen danok

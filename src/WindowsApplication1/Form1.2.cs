@@ -52,8 +52,6 @@ namespace WindowsApplication1
 		private double[] dg = new double[4];
 		private double[] dp = new double[5];
 
-		private double[,] IS = new double [ISx,ISy];
-
         public CultureInfo culture = new System.Globalization.CultureInfo("en-US", false);
 
 		private System.Windows.Forms.Panel panelDel3  = new Panel();

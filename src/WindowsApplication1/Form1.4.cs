@@ -599,7 +599,7 @@ namespace WindowsApplication1
 
             buf = contentfile.Split(new char[]{'.'},2);
             src = buf[0] + ".crp";
-            Encode.EncryptTo enc = new WindowsApplication1.Encode.EncryptTo();
+            Encode.EncryptTo enc = new Encode.EncryptTo();
             
             progresDijalog.faza("Барање на приватен клуч", 2);
             enc.recipcert = enc.GetRecipientStoreCert(cerFile);

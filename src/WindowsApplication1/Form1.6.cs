@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Data;
 using CAPICOM;
 using System.Collections.Generic;
-using NCL_MPI;
 using System.Drawing.Printing;
 
 namespace WindowsApplication1

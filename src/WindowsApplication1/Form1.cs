@@ -104,8 +104,6 @@ namespace WindowsApplication1
         /// </summary>
         Hashtable embgTShash;
 
-        private functClass myFunctClass;
-
         //sorting
         int[,] redoviOsigurenik;//for sorting
         /// <summary>

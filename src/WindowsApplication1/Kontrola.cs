@@ -14,7 +14,7 @@ namespace WindowsApplication1
 		protected string hint;
 		public string kod;
 		protected int red;
-		protected static CultureInfo c= new CultureInfo("en-US");
+		protected static CultureInfo ci= new CultureInfo("en-US");
 
 		public Kontrola()
 		{
