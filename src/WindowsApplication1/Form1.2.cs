@@ -40,7 +40,8 @@ namespace WindowsApplication1
 			private bool     prvPat = true;
 			int      verzijaFajl = 0;
 
-		private string   glFolder = @"C:\MPPP-prijavi";
+		// MPPP_PRIJAVI points the folder of the returns elsewhere, e.g. on a machine with no C: drive.
+		private string   glFolder = Environment.GetEnvironmentVariable("MPPP_PRIJAVI") ?? @"C:\MPPP-prijavi";
 		private string   fileType = "";
 
 		private int      brojFiksniPolinja = 5;
@@ -258,6 +259,7 @@ namespace WindowsApplication1
 				}
 				else return false;
 			}
+			else fileType = officialFormat; // MPP.txt is in the official format
 
 			for (int i=0; i<del4.Length; i++)  del4[i].Text= "";
 
