@@ -62,6 +62,7 @@ namespace Tests
 
         static void Answer(object sender, EventArgs e)
         {
+            handled.RemoveWhere(f => !f.Visible); // Mono shows the same file dialog window again
             foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
                 if (f.Modal && f.Visible && handled.Add(f))
                 {
@@ -102,6 +103,18 @@ namespace Tests
                 yield return x;
                 foreach (Control y in All(x)) yield return y;
             }
+        }
+
+        /// <summary>
+        /// Answers Mono's file dialog: types the path as the file name and clicks Open.
+        /// </summary>
+        public static Action<Form> ChooseFile(string path)
+        {
+            return f =>
+            {
+                All(f).OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
+                Click(f, "Open");
+            };
         }
 
         public static string Last => Shown.Count > 0 ? Shown[Shown.Count - 1] : "";

@@ -231,7 +231,7 @@ namespace WindowsApplication1
 				if(openFileDialog1.ShowDialog() == DialogResult.OK) 
 				{
 					inputFile = openFileDialog1.FileName; //Sets the input file to the file you selected
-					int i = inputFile.LastIndexOf(@"\")+1;
+					int i = inputFile.LastIndexOf(Path.DirectorySeparatorChar)+1;
 					string s4;
 					string rem;
 					try
