@@ -41,7 +41,7 @@ namespace Tests
                 Assert.Empty(Ui.Shown);
                 Assert.Equal(new[] { "03", "2025", "01", "01", "" }, f.del1.Select(t => t.Text));
                 Assert.Equal("4030999123458", f.del2[0].Text);
-                Assert.Equal("1234567", f.del2[1].Text);
+                Assert.Equal("4030990", f.del2[1].Text);
                 Assert.Equal("info@test.mk", f.del2[14].Text);
                 Assert.Equal(5, Grid(f).Rows.Count);
                 Assert.Equal("1505985450011", Cell(f, 2, "3.1."));

@@ -117,6 +117,9 @@ namespace WindowsApplication1
 		{
 			// Sorts the view by PIN, ascending.
 			greski.Tables[0].DefaultView.Sort = "[ЕМБГ] ASC";
+			// Bound again, since Mono's DataGrid does not count the first row added to an empty table.
+			greskiDG.SetDataBinding(null, "");
+			greskiDG.SetDataBinding(greski, "GreskiTabela");
 		}
 		public bool addRow(int kod, string p30, string row, string pin, string values)
 		{

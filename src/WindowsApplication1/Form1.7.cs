@@ -568,6 +568,7 @@ namespace WindowsApplication1
             this.validateO.Size = new System.Drawing.Size(150, 20);
             this.validateO.Text = "Провери осигуреник";
             this.validateO.Enabled = false;
+            this.validateO.Click += new System.EventHandler(this.validateO_Click);
             // 
             // maskaLbl
             // 
