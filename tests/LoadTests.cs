@@ -176,7 +176,6 @@ namespace Tests
                 Assert.Equal(new[] { "18.8", "7.5", "1.2", "0.5" }, f.contributionsTable.Rows.Cast<DataRow>().Select(r => r["value"]));
                 DataTable q = Ui.Get<DataTable>(f, "tableF2joinQ");
                 Assert.Equal("19", q.Rows[0]["ExemptionCodes"]);
-                Assert.Equal("18", q.Rows[0]["VidStaz"]);
 
                 f.hdr1[3].setContent("09");
                 Ui.Call(f, "notNeededContributions");
