@@ -351,7 +351,7 @@ namespace WindowsApplication1
 					}
 					// Fields the file does not supply get empty items, so later getContentString
 					// calls on any hdr1 slot do not hit null.
-					for (int i=0; i<hdr1.Length; i++) if (hdr1[i]==null) hdr1[i]=new DetailItem(culture);
+					for (int i=0; i<hdr1.Length; i++) if (hdr1[i]==null) { hdr1[i]=new DetailItem(culture); hdr1[i].type(mapH1data2datatype(i)); }
 					if ( line.Length>0) //ako ne e null vo m_dh2[1], znci visok broj na red i file is corrupt
 					{
 						MessageBox.Show("Грешка во читањето на фајлот\nПовеќе полиња во дел 1", "УЈП", MessageBoxButtons.OK, MessageBoxIcon.Error);

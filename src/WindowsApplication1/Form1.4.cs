@@ -476,19 +476,17 @@ namespace WindowsApplication1
 
                     progresDijalog.faza("Енкрипција на излезниот фајл", 2);
 
-                    // The recipient certificate comes from the shared Kod folder. The pfx and the
-                    // password file come from a Kod folder under the subfolder named by the first
+                    // The recipient certificate comes from the shared kod folder. The pfx and the
+                    // password file come from a kod folder under the subfolder named by the first
                     // part 2 field. Exactly one file of each kind is required; none or several
                     // stops the process before encryption.
-                    string keyfolder = this.glFolder + "\\Kod\\";
+                    string keyfolder = this.glFolder + "\\kod\\";
                     string[] certfiles;
                     string[] pfxfiles;
                     string[] pwfiles;
 
                     if (Directory.Exists(keyfolder))
                     {
-                        // File-system lookups here do not depend on letter case, so "kod" finds
-                        // the "Kod" folder checked above.
                         certfiles = Directory.GetFiles(this.glFolder + "\\kod\\", "*.cer");
 
                         if (certfiles.Length > 1)
@@ -509,7 +507,7 @@ namespace WindowsApplication1
                     }
 
 
-                    keyfolder = this.glFolder + "\\" + hdr2[0].getContentString() + "\\Kod\\";
+                    keyfolder = this.glFolder + "\\" + hdr2[0].getContentString() + "\\kod\\";
 
                     if (Directory.Exists(keyfolder))
                     {
