@@ -753,6 +753,8 @@ namespace WindowsApplication1
             this.Location = new System.Drawing.Point(0, 0);
             this.Text = "УЈП - МПИН Месечна пријава за придонеси и персонален данок";
             this.Layout += new System.Windows.Forms.LayoutEventHandler(this.Form1_Layout);
+            this.KeyPreview = true;
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.pomosF1);
             ((System.ComponentModel.ISupportInitialize)(this.detailDG)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.greskiDG)).EndInit();
             this.panel1.ResumeLayout(false);
@@ -776,6 +778,17 @@ namespace WindowsApplication1
         private string s(int j, string field)
         {
             return ((DetailItem[])detaillist[j])[mapField2Data(field)].getContentString();
+        }
+
+        /// <summary>
+        /// F1 in part 3 opens the page of the current column (the keyword promena_na_kelija sets):
+        /// Mono raises no HelpRequested for F1, so the form takes the key first.
+        /// </summary>
+        private void pomosF1(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode != Keys.F1 || !detailDG.ContainsFocus) return;
+            Help.ShowHelp(detailDG, helpProvider1.HelpNamespace, helpProvider1.GetHelpKeyword(detailDG));
+            e.SuppressKeyPress = true;
         }
 
         /// <summary>
