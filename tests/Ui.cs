@@ -67,8 +67,9 @@ namespace Tests
                 if (f.Modal && f.Visible && handled.Add(f))
                 {
                     Shown.Add(Texts(f));
-                    if (Plan.Count > 0) Plan.Dequeue()(f);
-                    else Click(f, "Yes", "OK");
+                    Action<Form> answer = Plan.Count > 0 ? Plan.Dequeue() : w => Click(w, "Yes", "OK");
+                    // posted, so that a window the answer opens is answered by a later tick
+                    f.BeginInvoke(answer, f);
                 }
         }
 
