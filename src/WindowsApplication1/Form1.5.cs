@@ -501,7 +501,7 @@ namespace WindowsApplication1
 				if(this.verzijaFajl!=0)
 					filename = "MPI3_" + hdr2[0].getContentString() + "_" + this.hdr1[1].getContentString() + "_" + this.hdr1[0].getContentString() + "_" + this.hdr1[2].getContentString() + "_" + this.hdr1[3].getContentString() + "_" + this.verzijaFajl + ".crp";
 
-                System.IO.File.Copy(path+"\\"+filename,this.disk.SelectedItem.ToString()+"\\"+filename,true);
+                System.IO.File.Copy(path+"\\"+filename,System.IO.Path.Combine(this.disk.SelectedItem.ToString(),filename),true);
                 MessageBox.Show(this,"Податоците се префрлени на "+this.disk.SelectedItem.ToString(),"УЈП-префрлање на медиум",MessageBoxButtons.OK,MessageBoxIcon.Information);
 			}
 			catch(Exception e2)
