@@ -117,9 +117,10 @@ namespace WindowsApplication1
 		{
 			// Sorts the view by PIN, ascending.
 			greski.Tables[0].DefaultView.Sort = "[ЕМБГ] ASC";
-			// Bound again, since Mono's DataGrid does not count the first row added to an empty table.
+			// Bound again, to the sorted view: Mono's DataGrid does not count the first row added
+			// to an empty table, and the DataSet's own view of the table is not sorted.
 			greskiDG.SetDataBinding(null, "");
-			greskiDG.SetDataBinding(greski, "GreskiTabela");
+			greskiDG.SetDataBinding(greski.Tables[0].DefaultView, "");
 		}
 		public bool addRow(int kod, string p30, string row, string pin, string values)
 		{
@@ -274,6 +275,9 @@ namespace WindowsApplication1
 			// GridColumnStyles[8] exists only if binding created the column styles for the nine
 			// columns.
 			form1.greskiDG.TableStyles[0].GridColumnStyles[8].MappingName="";//kolona so button		
+			// Mono's DataGrid leaves out a column without a MappingName only when it is bound again.
+			form1.greskiDG.SetDataBinding(null, "");
+			form1.greskiDG.SetDataBinding(tds, "gt");
 			
 			setColWidth(form1.greskiDG);
 			form1.greskiDG.Visible=true;
@@ -396,7 +400,6 @@ namespace WindowsApplication1
             // 
             // Dialog
             // 
-            this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
             this.ClientSize = new System.Drawing.Size(990, 466);
             this.Controls.Add(this.btnPrint);
             this.Controls.Add(this.greskiDG);

@@ -369,6 +369,7 @@ namespace WindowsApplication1
 			int sW = this.detailDG.RowHeaderWidth + this.panel5.Width + (this.panel2.Size.Width - ((this.panel5.Size.Width + this.detailDG.RowHeaderWidth) - this.panel2.Location.X));
 			sW+=(this.sirinaVerticalScroll);
 			this.detailDG.Size = new System.Drawing.Size(sW, this.detailDG.Size.Height);
+			primeniKoloni();
 			this.panel3.SendToBack();
 
 		}
@@ -398,6 +399,7 @@ namespace WindowsApplication1
 			this.panel3.SendToBack();
 
 			this.detailDG.Width = (this.pozicijaPanel2X + this.panel2.Width - razlika);
+			primeniKoloni();
 			this.labelDel3.Width = (this.pozicijaPanel2X + this.panel2.Width - razlika + 15);
 			this.labelDel4.Width = (this.pozicijaPanel2X + this.panel2.Width - razlika + 15);
 		}

@@ -574,7 +574,7 @@ namespace WindowsApplication1
             // 
             this.maskaLbl.Location = new System.Drawing.Point(0, 340);
             this.maskaLbl.Name = "maskaLbl";
-            this.maskaLbl.Size = new System.Drawing.Size(100, 41);
+            this.maskaLbl.Size = new System.Drawing.Size(372, 41);
             this.maskaLbl.Text = "ДЕЛ 4";
             this.maskaLbl.BackColor = System.Drawing.SystemColors.Control;
             this.maskaLbl.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
@@ -789,6 +789,20 @@ namespace WindowsApplication1
             if (e.KeyCode != Keys.F1 || !detailDG.ContainsFocus) return;
             Help.ShowHelp(detailDG, helpProvider1.HelpNamespace, helpProvider1.GetHelpKeyword(detailDG));
             e.SuppressKeyPress = true;
+        }
+
+        /// <summary>
+        /// Mono's DataGrid applies the MappingName of its columns (an empty one hides the column)
+        /// only when it is bound, so the grid is bound again and keeps its current cell.
+        /// </summary>
+        private void primeniKoloni()
+        {
+            DataGridCell kelija = detailDG.CurrentCell;
+            detailDG.CurrentCellChanged -= new System.EventHandler(this.promena_na_kelija);
+            detailDG.SetDataBinding(null, "");
+            detailDG.SetDataBinding(myDataSet, "DetailsTable");
+            if (detailDG.IsHandleCreated && !detailDG.CurrentCell.Equals(kelija) && kelija.RowNumber < myDataSet.Tables["DetailsTable"].Rows.Count) detailDG.CurrentCell = kelija;
+            detailDG.CurrentCellChanged += new System.EventHandler(this.promena_na_kelija);
         }
 
         /// <summary>
