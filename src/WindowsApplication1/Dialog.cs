@@ -653,6 +653,8 @@ namespace WindowsApplication1
             int red = 50, p30 = 10, m = 10, kolona = 30, p30_w = 30, ime = 30, emb_w = 80, G_w = 30, sifra = 50, opis=570, pv = 150;
 
             Graphics g = e.Graphics;
+            // Mono's printer graphics clip text drawn in a layout rectangle away entirely.
+            StringFormat bezKlip = new StringFormat(StringFormatFlags.NoClip);
 
 
             RectangleF p30_r, p30_out_r, p30_g_r, p30_sifra_r, p30_opis_r, p30_name_r, p30_embg_r, p30_pv_r;
@@ -677,14 +679,14 @@ namespace WindowsApplication1
 
 
             string[] s1 = new string[] { "Ред", "3.0", "Поле", "ЕМБГ", "Г/П", "Шифра", "Опис", "Пресметани Вредности" };
-            e.Graphics.DrawString(s1[0], f3, brush, p30_r);
-            e.Graphics.DrawString(s1[1], f3, brush, p30_out_r);
-            e.Graphics.DrawString(s1[2], f3, brush, p30_g_r);         
-            e.Graphics.DrawString(s1[3], f3, brush, p30_name_r);
-            e.Graphics.DrawString(s1[4], f3, brush, p30_opis_r);
-            e.Graphics.DrawString(s1[5], f3, brush, p30_sifra_r);
-            e.Graphics.DrawString(s1[6], f3, brush, p30_embg_r);
-            e.Graphics.DrawString(s1[7], f3, brush, p30_pv_r);
+            e.Graphics.DrawString(s1[0], f3, brush, p30_r, bezKlip);
+            e.Graphics.DrawString(s1[1], f3, brush, p30_out_r, bezKlip);
+            e.Graphics.DrawString(s1[2], f3, brush, p30_g_r, bezKlip);         
+            e.Graphics.DrawString(s1[3], f3, brush, p30_name_r, bezKlip);
+            e.Graphics.DrawString(s1[4], f3, brush, p30_opis_r, bezKlip);
+            e.Graphics.DrawString(s1[5], f3, brush, p30_sifra_r, bezKlip);
+            e.Graphics.DrawString(s1[6], f3, brush, p30_embg_r, bezKlip);
+            e.Graphics.DrawString(s1[7], f3, brush, p30_pv_r, bezKlip);
             y = y + h + m;
             e.Graphics.DrawLine(upen, x, y, x + 1050,y);
             y = y + h + m;
@@ -701,14 +703,14 @@ namespace WindowsApplication1
                 for (int z = 0; z < greski.Tables[0].Columns.Count - 1; z++)
                     switch (z)
                     {
-                        case 0: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_r); break;
-                        case 1: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_out_r); break;
-                        case 2: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_g_r); break;
-                        case 3: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_name_r); break;                      
-                        case 4: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_opis_r); break;
-                        case 5: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_sifra_r); break;
-                        case 6: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_embg_r); break;
-                        case 7: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_pv_r); break;
+                        case 0: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_r, bezKlip); break;
+                        case 1: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_out_r, bezKlip); break;
+                        case 2: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_g_r, bezKlip); break;
+                        case 3: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_name_r, bezKlip); break;                      
+                        case 4: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_opis_r, bezKlip); break;
+                        case 5: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_sifra_r, bezKlip); break;
+                        case 6: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_embg_r, bezKlip); break;
+                        case 7: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_pv_r, bezKlip); break;
                     }
                 y = y + h + m;
 
