@@ -24,7 +24,7 @@ namespace WindowsApplication1
             ime.Text = "УЈП - МПИН\nМесечна пресметка за плата\nи персонален данок";
             SplashForm.Controls.Add(ime);
             SplashForm.Show();
-            SplashForm.Refresh();
+            Application.DoEvents();
         }
 
         public static void CloseForm()
