@@ -12,11 +12,6 @@ namespace Tests
 {
     public class CheckTests
     {
-        static DataTable Grid(Form1 f)
-        {
-            return Ui.Get<DataSet>(f, "myDataSet").Tables["DetailsTable"];
-        }
-
         /// <summary>
         /// Loads the correct sample, applies the change to its grid as a user would type it, and
         /// runs "Провери".
@@ -34,7 +29,7 @@ namespace Tests
 
         static void Set(Form1 f, int row, string field, string value)
         {
-            Grid(f).Rows[row][f.mapField2Grid(field)] = value;
+            Ui.Grid(f).Rows[row][f.mapField2Grid(field)] = value;
         }
 
         /// <summary>

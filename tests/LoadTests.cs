@@ -10,14 +10,9 @@ namespace Tests
 {
     public class LoadTests
     {
-        static DataTable Grid(Form1 f)
-        {
-            return Ui.Get<DataSet>(f, "myDataSet").Tables["DetailsTable"];
-        }
-
         static string Cell(Form1 f, int row, string field)
         {
-            return Grid(f).Rows[row][f.mapField2Grid(field)].ToString();
+            return Ui.Grid(f).Rows[row][f.mapField2Grid(field)].ToString();
         }
 
         /// <summary>
@@ -43,7 +38,7 @@ namespace Tests
                 Assert.Equal("4030999123458", f.del2[0].Text);
                 Assert.Equal("4030990", f.del2[1].Text);
                 Assert.Equal("info@test.mk", f.del2[14].Text);
-                Assert.Equal(5, Grid(f).Rows.Count);
+                Assert.Equal(5, Ui.Grid(f).Rows.Count);
                 Assert.Equal("1505985450011", Cell(f, 2, "3.1."));
                 Assert.Equal("5,000.00", Cell(f, 2, "3.10."));
                 Assert.Equal("2", Cell(f, 2, "3.30."));
@@ -63,7 +58,7 @@ namespace Tests
                 Form1 f = Ui.Start();
                 Load(f, file, w => Ui.Click(w, "Вчитај"));
                 Assert.Contains("Одберете го форматот", Ui.Shown[1]);
-                Assert.Equal(5, Grid(f).Rows.Count);
+                Assert.Equal(5, Ui.Grid(f).Rows.Count);
                 string poraka = Ui.Last;
                 Assert.Contains("E2 просечна плата: во фајлот 63000, официјално 63500", poraka);
                 Assert.Contains("C3", poraka);
@@ -80,7 +75,7 @@ namespace Tests
                 Load(f, Ui.Sample("MPPP_sample.txt"));
                 Assert.Contains("2.16, 3.4.б, 3.4.ц и 3.30", Ui.Last);
                 Assert.Equal("0000000", f.del2[1].Text);
-                Assert.Equal(5, Grid(f).Rows.Count);
+                Assert.Equal(5, Ui.Grid(f).Rows.Count);
                 Assert.Equal("001", Cell(f, 0, "3.4.ц"));
                 Assert.Equal("040100", Cell(f, 0, "3.4.б"));
                 Assert.Equal("1", Cell(f, 2, "3.30."));
@@ -113,7 +108,7 @@ namespace Tests
                 File.WriteAllLines(file, lines, System.Text.Encoding.GetEncoding(1251));
                 Load(f, file);
                 Assert.Contains("во ред 6", Ui.Last);
-                Assert.Equal(5, Grid(f).Rows.Count);
+                Assert.Equal(5, Ui.Grid(f).Rows.Count);
             });
         }
 
@@ -146,11 +141,11 @@ namespace Tests
                 Assert.True(File.Exists(saved.Replace(".txt", "_1.txt")));
 
                 string[] prvo = f.del1.Concat(f.del2).Select(t => t.Text).ToArray();
-                object[][] redovi = Grid(f).Rows.Cast<DataRow>().Select(r => r.ItemArray).ToArray();
+                object[][] redovi = Ui.Grid(f).Rows.Cast<DataRow>().Select(r => r.ItemArray).ToArray();
                 Form1 g = Ui.Start();
                 Load(g, saved);
                 Assert.Equal(prvo, g.del1.Concat(g.del2).Select(t => t.Text));
-                Assert.Equal(redovi, Grid(g).Rows.Cast<DataRow>().Select(r => r.ItemArray));
+                Assert.Equal(redovi, Ui.Grid(g).Rows.Cast<DataRow>().Select(r => r.ItemArray));
             });
         }
 

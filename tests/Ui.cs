@@ -128,6 +128,14 @@ namespace Tests
             return f;
         }
 
+        /// <summary>
+        /// The table of part 3 that the grid shows.
+        /// </summary>
+        public static System.Data.DataTable Grid(Form1 f)
+        {
+            return Get<System.Data.DataSet>(f, "myDataSet").Tables["DetailsTable"];
+        }
+
         public static T Get<T>(object o, string name)
         {
             return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);

@@ -10,11 +10,6 @@ namespace Tests
 {
     public class WindowTests
     {
-        static DataTable Grid(Form1 f)
-        {
-            return Ui.Get<DataSet>(f, "myDataSet").Tables["DetailsTable"];
-        }
-
         static Form1 Loaded()
         {
             File.Copy(Ui.Sample("MPI3_sample.txt"), Path.Combine(Ui.Dir, "MPP.txt"), true);
@@ -97,11 +92,11 @@ namespace Tests
             {
                 Form1 f = Loaded();
                 string[] redni = { "5", "3", "4", "1", "2" };
-                for (int i = 0; i < 5; i++) Grid(f).Rows[i][f.mapField2Grid("3.0.")] = redni[i];
+                for (int i = 0; i < 5; i++) Ui.Grid(f).Rows[i][f.mapField2Grid("3.0.")] = redni[i];
                 Ui.Handler(f, "sortBtn_Click");
-                Assert.Equal(new[] { "1", "2", "3", "4", "5" }, Grid(f).Rows.Cast<DataRow>().Select(r => r[f.mapField2Grid("3.0.")].ToString()));
-                Assert.Equal("3112991451238", Grid(f).Rows[0][f.mapField2Grid("3.1.")]);
-                Assert.Equal("0101990450006", Grid(f).Rows[4][f.mapField2Grid("3.1.")]);
+                Assert.Equal(new[] { "1", "2", "3", "4", "5" }, Ui.Grid(f).Rows.Cast<DataRow>().Select(r => r[f.mapField2Grid("3.0.")].ToString()));
+                Assert.Equal("3112991451238", Ui.Grid(f).Rows[0][f.mapField2Grid("3.1.")]);
+                Assert.Equal("0101990450006", Ui.Grid(f).Rows[4][f.mapField2Grid("3.1.")]);
             });
         }
 
@@ -125,13 +120,13 @@ namespace Tests
                 Ui.Handler(f, "proveriBtn_Click");
                 Label[] del4 = Ui.Get<Label[]>(f, "del4");
                 Delete(f, "сите податоци", "откажи");
-                Assert.Equal(5, Grid(f).Rows.Count);
+                Assert.Equal(5, Ui.Grid(f).Rows.Count);
                 Delete(f, "сите податоци", "избриши", "No");
-                Assert.Equal(5, Grid(f).Rows.Count);
+                Assert.Equal(5, Ui.Grid(f).Rows.Count);
 
                 Delete(f, "за вработените", "избриши", "Yes");
-                Assert.Equal(1, Grid(f).Rows.Count);
-                Assert.Equal("", Grid(f).Rows[0][f.mapField2Grid("3.1.")]);
+                Assert.Equal(1, Ui.Grid(f).Rows.Count);
+                Assert.Equal("", Ui.Grid(f).Rows[0][f.mapField2Grid("3.1.")]);
                 Assert.Equal("4030999123458", f.del2[0].Text);
                 Assert.NotEqual("", del4[0].Text);
 
