@@ -57,39 +57,30 @@ namespace Tests
         [Fact]
         public void MonthWithoutData_OpensTheWindowAndKeepsWhatIsSaved()
         {
-            string file = Path.Combine(Application.StartupPath, "parametri.xml");
-            string before = File.ReadAllText(file);
-            try
+            Ui.Run(() =>
             {
-                Ui.Run(() =>
+                Form1 f = Ui.Start();
+                Ui.Plan.Enqueue(w =>
                 {
-                    Form1 f = Ui.Start();
-                    Ui.Plan.Enqueue(w =>
-                    {
-                        TextBox[] t = Ui.All(w).OfType<TextBox>().ToArray();
-                        Assert.All(t, x => Assert.Equal("", x.Text));
-                        string[] v = { "50000", "9000", "18", "7.3", "1.2", "0.5", "8", "21", "168" };
-                        for (int i = 0; i < t.Length; i++) t[i].Text = v[i];
-                        Ui.Click(w, "Зачувај");
-                    });
-                    f.del1[1].Text = "2023";
-                    f.del1[0].Text = "05";
-                    Ui.Handler(f, "finansiskiParametri");
-                    Assert.Equal(1, Ui.Shown.Count);
-                    Assert.Equal("50000", f.mppTB.Text);
-                    Assert.Equal(18, f.C3);
-
-                    Form1 g = Ui.Start();
-                    Assert.True(g.parametri.loadFinancialDataACD("2023", "05"));
-                    Assert.Equal(7.3, g.C4);
-                    Assert.True(g.parametri.loadFinancialDataE("2023", "5", g.monCode));
-                    Assert.Equal(50000, g.E2);
+                    TextBox[] t = Ui.All(w).OfType<TextBox>().ToArray();
+                    Assert.All(t, x => Assert.Equal("", x.Text));
+                    string[] v = { "50000", "9000", "18", "7.3", "1.2", "0.5", "8", "21", "168" };
+                    for (int i = 0; i < t.Length; i++) t[i].Text = v[i];
+                    Ui.Click(w, "Зачувај");
                 });
-            }
-            finally
-            {
-                File.WriteAllText(file, before);
-            }
+                f.del1[1].Text = "2023";
+                f.del1[0].Text = "05";
+                Ui.Handler(f, "finansiskiParametri");
+                Assert.Equal(1, Ui.Shown.Count);
+                Assert.Equal("50000", f.mppTB.Text);
+                Assert.Equal(18, f.C3);
+
+                Form1 g = Ui.Start();
+                Assert.True(g.parametri.loadFinancialDataACD("2023", "05"));
+                Assert.Equal(7.3, g.C4);
+                Assert.True(g.parametri.loadFinancialDataE("2023", "5", g.monCode));
+                Assert.Equal(50000, g.E2);
+            });
         }
 
         [Fact]

@@ -43,6 +43,9 @@ namespace Tests
                 Directory.CreateDirectory(Dir);
                 Environment.CurrentDirectory = Dir;
                 Environment.SetEnvironmentVariable("MPPP_PRIJAVI", Path.Combine(Dir, "prijavi"));
+                // a test may store parameters; the next one starts from the shipped file
+                string parametri = Path.Combine(Application.StartupPath, "parametri.xml");
+                string pred = File.ReadAllText(parametri);
                 System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
                 timer.Interval = 50;
                 timer.Tick += Answer;
@@ -53,6 +56,7 @@ namespace Tests
                 {
                     timer.Stop();
                     foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Dispose();
+                    File.WriteAllText(parametri, pred);
                     done.Set();
                 }
             });

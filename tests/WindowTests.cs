@@ -21,40 +21,31 @@ namespace Tests
         [Fact]
         public void Typing_LoadsTheParametersKeepsTheAverageSalaryAndStopsSending()
         {
-            string file = Path.Combine(Application.StartupPath, "parametri.xml");
-            string before = File.ReadAllText(file);
-            try
+            Ui.Run(() =>
             {
-                Ui.Run(() =>
-                {
-                    Form1 f = Ui.Start();
-                    f.del1[1].Text = "2026";
-                    f.del1[0].Text = "7";
-                    Ui.Handler(f, "mesecLostFocus");
-                    Assert.Equal("07", f.hdr1[0].getContentString());
-                    Assert.Equal("2026", f.hdr1[1].getContentString());
-                    Assert.Equal("67500", f.mppTB.Text);
-                    Assert.Equal(67500, f.E2);
+                Form1 f = Ui.Start();
+                f.del1[1].Text = "2026";
+                f.del1[0].Text = "7";
+                Ui.Handler(f, "mesecLostFocus");
+                Assert.Equal("07", f.hdr1[0].getContentString());
+                Assert.Equal("2026", f.hdr1[1].getContentString());
+                Assert.Equal("67500", f.mppTB.Text);
+                Assert.Equal(67500, f.E2);
 
-                    f.mppTB.Text = "70000";
-                    Assert.Equal(70000, f.E2);
-                    Ui.Handler(f, "mpplostfocus");
-                    Assert.True(Ui.Start().parametri.loadFinancialDataE("2026", "07", f.monCode));
+                f.mppTB.Text = "70000";
+                Assert.Equal(70000, f.E2);
+                Ui.Handler(f, "mpplostfocus");
+                Assert.True(Ui.Start().parametri.loadFinancialDataE("2026", "07", f.monCode));
 
-                    f.mppTB.Text = "x";
-                    Assert.Equal(0, f.E2);
+                f.mppTB.Text = "x";
+                Assert.Equal(0, f.E2);
 
-                    Button prati = Ui.Get<Button>(f, "pratiBtn"), disketa = Ui.Get<Button>(f, "disketa");
-                    prati.Enabled = disketa.Enabled = true;
-                    Ui.Call(f, "taster", f.detailDG, new KeyEventArgs(Keys.A));
-                    Assert.False(prati.Enabled);
-                    Assert.False(disketa.Enabled);
-                });
-            }
-            finally
-            {
-                File.WriteAllText(file, before);
-            }
+                Button prati = Ui.Get<Button>(f, "pratiBtn"), disketa = Ui.Get<Button>(f, "disketa");
+                prati.Enabled = disketa.Enabled = true;
+                Ui.Call(f, "taster", f.detailDG, new KeyEventArgs(Keys.A));
+                Assert.False(prati.Enabled);
+                Assert.False(disketa.Enabled);
+            });
         }
 
         [Fact]
