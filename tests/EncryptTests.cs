@@ -14,7 +14,8 @@ namespace Tests
     public class EncryptTests
     {
         static readonly Encoding cp1251 = Encoding.GetEncoding(1251);
-        static string Folder => Path.Combine(Ui.Dir, "prijavi");
+        // a dot in the returns folder's path, as in a home folder such as /home/ana.petrova
+        static string Folder => Path.Combine(Ui.Dir, "ana.petrova", "prijavi");
         static string Year => Path.Combine(Folder, "4030999123458", "2025");
         static string PayerKeys => Path.Combine(Folder, "4030999123458", "kod");
 
@@ -24,6 +25,7 @@ namespace Tests
         /// </summary>
         static void Keys(string pfx = "obvrznik_4030999123458.pfx")
         {
+            Environment.SetEnvironmentVariable("MPPP_PRIJAVI", Folder);
             Directory.CreateDirectory(Path.Combine(Folder, "kod"));
             Directory.CreateDirectory(PayerKeys);
             Directory.CreateDirectory(Year);

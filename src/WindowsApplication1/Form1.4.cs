@@ -586,17 +586,15 @@ namespace WindowsApplication1
 		}
 
         /// <summary>
-        /// The encrypted output uses the path up to its first dot with ".crp" added. For example,
-        /// D:\out\MPI3_1.txt becomes D:\out\MPI3_1.crp; a dot earlier in the folder path would cut
-        /// the name there.
+        /// The encrypted output is the output file's own name with ".crp" for its extension, in its
+        /// folder, whatever dots the folders hold. For example, D:\out\MPI3_1.txt becomes
+        /// D:\out\MPI3_1.crp.
         /// </summary>
         private void kriptiraj(string contentfile, string cerFile, string pfxFile, string password)
         {
-            string[] buf = new string[2];
             string src,dest;
 
-            buf = contentfile.Split(new char[]{'.'},2);
-            src = buf[0] + ".crp";
+            src = Path.ChangeExtension(contentfile, ".crp");
             Encode.EncryptTo enc = new Encode.EncryptTo();
             
             progresDijalog.faza("Барање на приватен клуч", 2);
