@@ -93,13 +93,16 @@ namespace Tests
 
         static void Delete(Form1 f, string izbor, string kopce, string odgovor = null)
         {
+            bool kopcinjaVidlivi = false;
             Ui.Plan.Enqueue(w =>
             {
+                kopcinjaVidlivi = w.Controls.OfType<Button>().All(b => b.Bottom <= w.ClientSize.Height);
                 Ui.All(w).OfType<RadioButton>().First(r => r.Text.Contains(izbor)).Checked = true;
                 Ui.Click(w, kopce);
             });
             if (odgovor != null) Ui.Plan.Enqueue(w => Ui.Click(w, odgovor));
             Ui.Handler(f, "izbrisi_click");
+            Assert.True(kopcinjaVidlivi);
         }
 
         [Fact]

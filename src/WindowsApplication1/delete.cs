@@ -111,7 +111,6 @@ namespace WindowsApplication1
 			// delete
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-			this.ClientSize = new System.Drawing.Size(356, 126);
 			this.ControlBox = false;
 			this.Controls.Add(this.ok);
 			this.Controls.Add(this.cancel);
@@ -122,6 +121,8 @@ namespace WindowsApplication1
 			this.Name = "delete";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "Бришење на тековните податоци";
+			// set after ControlBox and Text: without a control box, Mono takes the caption off a client size set before them
+			this.ClientSize = new System.Drawing.Size(356, 126);
 			this.groupBox1.ResumeLayout(false);
 			this.ResumeLayout(false);
 
