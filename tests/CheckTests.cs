@@ -84,11 +84,19 @@ namespace Tests
 
                 Dialog d = Ui.Get<Dialog>(f, "dijalog");
                 DataGrid lista = Ui.Get<DataGrid>(d, "greskiDG");
-                Rectangle kelija = lista.GetCellBounds(0, 6);
-                Ui.Call(d, "greskiDG_MouseDown", lista, new MouseEventArgs(MouseButtons.Left, 1, kelija.X + 2, kelija.Y + 2, 0));
+                Rectangle kelija = lista.GetCellBounds(0, 2);
+                Ui.Call(lista, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, kelija.X + 2, kelija.Y + 2, 0));
                 Assert.Equal(new DataGridCell(0, f.mapField2Grid("3.1.")), f.detailDG.CurrentCell);
                 Assert.True(f.greskiDG.Visible);
                 Assert.False(d.Visible);
+
+                // the next check's list shows its own values, not those of the clicked cell
+                Set(f, 0, "3.1.", "0101990450006");
+                Set(f, 1, "3.2.", "");
+                Ui.Handler(f, "proveriBtn_Click");
+                Assert.Equal(new[] { "302 3.2. 2" }, Errors(f));
+                string[] red = Enumerable.Range(0, 9).Select(i => lista[0, i].ToString()).ToArray();
+                Assert.All(Ui.All(lista).OfType<TextBox>().Where(t => t.Visible), t => Assert.Contains(t.Text, red));
             });
         }
 

@@ -121,6 +121,10 @@ namespace WindowsApplication1
 			// to an empty table, and the DataSet's own view of the table is not sorted.
 			greskiDG.SetDataBinding(null, "");
 			greskiDG.SetDataBinding(greski.Tables[0].DefaultView, "");
+			// Mono's DataGrid does not hide an edit box that it closes while the dialog is hidden,
+			// as after a click on an error, so the box would show its old text over the new list.
+			foreach (DataGridColumnStyle kolona in greskiDG.TableStyles[0].GridColumnStyles)
+				((DataGridTextBoxColumn)kolona).TextBox.Hide();
 		}
 		public bool addRow(int kod, string p30, string row, string pin, string values)
 		{
