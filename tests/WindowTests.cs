@@ -77,6 +77,28 @@ namespace Tests
         }
 
         [Fact]
+        public void Tab_TypesAlongTheRowAcrossTheScrollOfPart3()
+        {
+            Ui.Run(() =>
+            {
+                Form1 f = Loaded();
+                f.detailDG.CurrentCell = new DataGridCell(1, f.mapField2Grid("3.7."));
+                Application.DoEvents();
+                foreach (string vrednost in new[] { "30000", "7" })
+                {
+                    DataGridTextBox kelija = f.detailDG.Controls.OfType<DataGridTextBox>().Single(t => t.Visible);
+                    kelija.Text = vrednost;
+                    kelija.IsInEditOrNavigateMode = false;
+                    Ui.Call(f.detailDG, "ProcessDialogKey", Keys.Tab);
+                    Application.DoEvents();
+                }
+                Assert.Equal(new DataGridCell(1, f.mapField2Grid("3.9.")), f.detailDG.CurrentCell);
+                Assert.Equal("30000", Ui.Grid(f).Rows[1][f.mapField2Grid("3.7.")]);
+                Assert.Equal("7", Ui.Grid(f).Rows[1][f.mapField2Grid("3.8.")]);
+            });
+        }
+
+        [Fact]
         public void Sort_OrdersTheRowsByTheirFirstDataCell()
         {
             Ui.Run(() =>

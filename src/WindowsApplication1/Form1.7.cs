@@ -793,16 +793,24 @@ namespace WindowsApplication1
 
         /// <summary>
         /// Mono's DataGrid applies the MappingName of its columns (an empty one hides the column)
-        /// only when it is bound, so the grid is bound again and keeps its current cell.
+        /// only when it is bound, so the grid is bound again and keeps its current cell. While the
+        /// grid is still moving to a cell (a Tab or a click that scrolls the panel) it ignores a new
+        /// current cell, so the cell is then set again once the move is done.
         /// </summary>
         private void primeniKoloni()
         {
             DataGridCell kelija = detailDG.CurrentCell;
+            MethodInvoker vratiKelija = delegate
+            {
+                detailDG.CurrentCellChanged -= new System.EventHandler(this.promena_na_kelija);
+                if (detailDG.IsHandleCreated && !detailDG.CurrentCell.Equals(kelija) && kelija.RowNumber < myDataSet.Tables["DetailsTable"].Rows.Count) detailDG.CurrentCell = kelija;
+                detailDG.CurrentCellChanged += new System.EventHandler(this.promena_na_kelija);
+            };
             detailDG.CurrentCellChanged -= new System.EventHandler(this.promena_na_kelija);
             detailDG.SetDataBinding(null, "");
             detailDG.SetDataBinding(myDataSet, "DetailsTable");
-            if (detailDG.IsHandleCreated && !detailDG.CurrentCell.Equals(kelija) && kelija.RowNumber < myDataSet.Tables["DetailsTable"].Rows.Count) detailDG.CurrentCell = kelija;
-            detailDG.CurrentCellChanged += new System.EventHandler(this.promena_na_kelija);
+            vratiKelija();
+            if (detailDG.IsHandleCreated && !detailDG.CurrentCell.Equals(kelija)) detailDG.BeginInvoke(vratiKelija);
         }
 
         /// <summary>
