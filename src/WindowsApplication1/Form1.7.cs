@@ -800,15 +800,14 @@ namespace WindowsApplication1
         private void primeniKoloni()
         {
             DataGridCell kelija = detailDG.CurrentCell;
+            detailDG.SetDataBinding(null, "");
+            detailDG.SetDataBinding(myDataSet, "DetailsTable");
             MethodInvoker vratiKelija = delegate
             {
                 detailDG.CurrentCellChanged -= new System.EventHandler(this.promena_na_kelija);
                 if (detailDG.IsHandleCreated && !detailDG.CurrentCell.Equals(kelija) && kelija.RowNumber < myDataSet.Tables["DetailsTable"].Rows.Count) detailDG.CurrentCell = kelija;
                 detailDG.CurrentCellChanged += new System.EventHandler(this.promena_na_kelija);
             };
-            detailDG.CurrentCellChanged -= new System.EventHandler(this.promena_na_kelija);
-            detailDG.SetDataBinding(null, "");
-            detailDG.SetDataBinding(myDataSet, "DetailsTable");
             vratiKelija();
             if (detailDG.IsHandleCreated && !detailDG.CurrentCell.Equals(kelija)) detailDG.BeginInvoke(vratiKelija);
         }

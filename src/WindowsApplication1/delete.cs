@@ -121,7 +121,8 @@ namespace WindowsApplication1
 			this.Name = "delete";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "Бришење на тековните податоци";
-			// set after ControlBox and Text: without a control box, Mono takes the caption off a client size set before them
+			// Set after ControlBox and Text: without a control box, Mono takes the caption off a
+			// client size that is set before them.
 			this.ClientSize = new System.Drawing.Size(356, 126);
 			this.groupBox1.ResumeLayout(false);
 			this.ResumeLayout(false);
