@@ -65,6 +65,8 @@ namespace Tests
                 Assert.StartsWith("115000.00;5000.00;120000.00;177664.00;32579.00;12997.00;6150.00;1156.00;8680.00;2460.00;1025.00;", lines[10]);
                 Assert.Equal(Application.ProductVersion, lines[11]);
                 Assert.True(File.Exists(Path.Combine(Year, "MPI3_4030999123458_2025_03_01_01.crp")));
+                // the encryption lets go of the output file
+                new FileStream(Path.Combine(Year, "MPI3_4030999123458_2025_03_01_01.txt"), FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
             });
         }
 

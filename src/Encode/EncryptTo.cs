@@ -138,13 +138,15 @@ namespace Encode
 
                 if (SignFile(prk, encContent, pfxFile, pfxPassword))
                 {
-                    FileStream fileOut = new FileStream(encContent, FileMode.Append, FileAccess.Write);
-                    CryptoStream csDec = new CryptoStream(fileOut, desProvider.CreateEncryptor(), CryptoStreamMode.Write);
-                    int nbytes;
-                    pd.faza("Енкриција на содржината", 2);
-                    while ((nbytes = fileIn.Read(buffer, 0, 1000)) > 0)
-                        csDec.Write(buffer, 0, nbytes);
-                    csDec.Close();
+                    using (FileStream fileOut = new FileStream(encContent, FileMode.Append, FileAccess.Write))
+                    using (CryptoStream csDec = new CryptoStream(fileOut, desProvider.CreateEncryptor(), CryptoStreamMode.Write))
+                    {
+                        int nbytes;
+                        pd.faza("Енкриција на содржината", 2);
+                        while ((nbytes = fileIn.Read(buffer, 0, 1000)) > 0)
+                            csDec.Write(buffer, 0, nbytes);
+                        csDec.Close();
+                    }
                     return true;
                 }
                 else return false;
@@ -152,6 +154,10 @@ namespace Encode
             catch (Exception)
             {
                 return false;
+            }
+            finally
+            {
+                fileIn.Close();
             }
         }
 
@@ -207,16 +213,17 @@ namespace Encode
                 signerId.Certificate = CertToSign;
                 signer.Content = prk;
                 digPotpis = signer.Sign(signerId, true, CAPICOM_ENCODING_TYPE.CAPICOM_ENCODE_ANY);
-                FileStream fileOut = new FileStream(encContent, FileMode.Append, FileAccess.Write);
+                using (FileStream fileOut = new FileStream(encContent, FileMode.Append, FileAccess.Write))
+                {
+                    potpis = Encoding.GetEncoding(1251).GetBytes(digPotpis as string);
+                    byte[] pots = new byte[] {};
+                    pots = Encoding.GetEncoding(1251).GetBytes((potpis.Length).ToString().PadLeft(5, '0'));
 
-                potpis = Encoding.GetEncoding(1251).GetBytes(digPotpis as string);
-                byte[] pots = new byte[] {};
-                pots = Encoding.GetEncoding(1251).GetBytes((potpis.Length).ToString().PadLeft(5, '0'));
+                    fileOut.Write(pots, 0, pots.Length);
+                    fileOut.Write(potpis, 0, potpis.Length);
 
-                fileOut.Write(pots, 0, pots.Length);
-                fileOut.Write(potpis, 0, potpis.Length);
-
-                fileOut.Close();
+                    fileOut.Close();
+                }
                 if (digPotpis != null) return true;
                 else return false;
 
@@ -253,6 +260,7 @@ namespace Encode
                 catch (Exception e)
                 {
                     MessageBox.Show(e.Message);
+                    throw;
                 }
                 finally
                 {
@@ -279,6 +287,7 @@ namespace Encode
                 catch (Exception e)
                 {
                     MessageBox.Show(e.Message);
+                    throw;
                 }
                 finally
                 {
