@@ -195,6 +195,35 @@ namespace Tests
         }
 
         [Fact]
+        public void FixedTaxLevel_OneIsTheFirstBracket()
+        {
+            Ui.Run(() =>
+            {
+                string strukturaF = Path.Combine(Application.StartupPath, "strukturaF.xml");
+                string pred = File.ReadAllText(strukturaF);
+                try
+                {
+                    File.WriteAllText(strukturaF, pred.Replace("</NetSalaryIndicator>", "</NetSalaryIndicator><FixedTaxLevel>1</FixedTaxLevel>"));
+                    Form1 f = Check();
+                    Assert.DoesNotContain("Грешка во логиката за валидација", string.Join("\n", Ui.Shown));
+                    DataTable t = Ui.Get<Dialog>(f, "dijalog").getGreskiTable();
+                    Assert.Equal("55556.00 ; 60041.00", t.Select("[Шифра за проверка на неусогласеностите]='514' AND [Ред број]=1")[0][7]);
+                }
+                finally
+                {
+                    File.WriteAllText(strukturaF, pred);
+                }
+            });
+        }
+
+        [Fact]
+        public void TypeAndSize_RefuseANumberEndingInItsDecimalPoint()
+        {
+            System.Globalization.CultureInfo c = new System.Globalization.CultureInfo("en-US");
+            Assert.False(new Tip_i_Golemina().check(new DetailItem(0, DetailItem.Types.int_, "12.", c), DetailItem.Types.int_, 5, 0));
+        }
+
+        [Fact]
         public void PayerWithoutRules_IsAHeaderError()
         {
             Ui.Run(() =>
@@ -215,6 +244,14 @@ namespace Tests
                 f.detailDG.CurrentCell = new DataGridCell(1, 3);
                 Ui.Handler(f, "validateO_Click");
                 Assert.Equal(new[] { "416 3.15. 1" }, Errors(f));
+
+                // the list is sorted by ЕМБГ, here in the other order than the rows
+                f = Check(g => { Set(g, 3, "3.15.", "11000"); Set(g, 4, "3.25.", "2500"); });
+                Assert.Equal(new[] { "525 3.25. 5", "416 3.15. 4" }, Errors(f));
+                Set(f, 4, "3.25.", "1770");
+                f.detailDG.CurrentCell = new DataGridCell(4, 3);
+                Ui.Handler(f, "validateO_Click");
+                Assert.Equal(new[] { "416 3.15. 4" }, Errors(f));
             });
         }
 
@@ -251,6 +288,15 @@ namespace Tests
                     int crno = 0;
                     for (int y = 0; y < 400; y += 2) for (int x = 0; x < 1100; x += 2) if (b.GetPixel(x, y).R < 128) crno++;
                     Assert.True(crno > 200);
+
+                    // a page that ends on the last row is the last page: the next print starts at row 0, page 1
+                    int h = new Font("Arial", 7.0F).Height, n = d.getGreskiTable().Rows.Count;
+                    Rectangle strana = new Rectangle(0, 0, 1100, 3 * h + 70 + n * (h + 10) + 100);
+                    e = new PrintPageEventArgs(g, strana, strana, new PageSettings());
+                    Ui.Call(d, "printDocument1_PrintPage", null, e);
+                    Assert.False(e.HasMorePages);
+                    Assert.Equal(0, Ui.Get<int>(d, "linesPrinted"));
+                    Assert.Equal(1, Ui.Get<int>(d, "brStr"));
 
                     e = new PrintPageEventArgs(g, new Rectangle(0, 0, 1100, 260), new Rectangle(0, 0, 1100, 260), new PageSettings());
                     Ui.Call(d, "printDocument1_PrintPage", null, e);

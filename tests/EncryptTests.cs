@@ -71,6 +71,41 @@ namespace Tests
         }
 
         [Fact]
+        public void ReturnWithoutRows_IsSavedAndSent()
+        {
+            Ui.Run(() =>
+            {
+                Keys();
+                string[] sample = File.ReadAllLines(Ui.Sample("MPI3_sample.txt"), cp1251);
+                File.WriteAllLines(Path.Combine(Ui.Dir, "MPP.txt"), sample.Take(3).Concat(sample.Skip(8)), cp1251);
+                Form1 f = Ui.Start();
+                Ui.Handler(f, "vcitajBtn_Click");
+                Ui.Handler(f, "proveriBtn_Click");
+                Ui.Shown.Clear();
+                Ui.Handler(f, "zapisi_megu_sostojba");
+                Assert.Contains("Фајлот е успешно запишан", Ui.Last);
+                Ui.Handler(f, "pratiBtn_Click");
+                Assert.Contains("Успешна енкрипција!", Ui.Last);
+                Assert.Equal(7, File.ReadAllLines(Path.Combine(Year, "MPI3_4030999123458_2025_03_01_01.txt")).Length);
+            });
+        }
+
+        [Fact]
+        public void SendThatFails_SaysSo()
+        {
+            Ui.Run(() =>
+            {
+                Keys();
+                Form1 f = CheckTests.Check();
+                Ui.Shown.Clear();
+                // the year folder is gone by the time the file is written
+                Ui.Plan.Enqueue(w => { Directory.Delete(Year, true); Ui.Click(w, "Yes"); });
+                Ui.Handler(f, "pratiBtn_Click");
+                Assert.Contains("Грешка при запишување на излезниот фајл", Ui.Last);
+            });
+        }
+
+        [Fact]
         public void Crp_DecryptsWithTheRecipientKeyAndItsSignatureVerifies()
         {
             Ui.Run(() =>

@@ -31,7 +31,7 @@ namespace WindowsApplication1
 		{
 			index=i;
 			tip=t;
-			len=content.Length;
+			len=c.Length;
 
 			culture=cl;
 
@@ -43,7 +43,7 @@ namespace WindowsApplication1
 			index=i;
 			culture=cl;
 
-			len=content.Length;
+			len=c.Length;
 			if (dt.Equals("int"))
 				tip = Types.int_;
 			else
@@ -245,6 +245,9 @@ namespace WindowsApplication1
 			catch(Exception e)
 			{
 				Console.WriteLine(e.Message);
+				// the text is not a number: no value from the content before it
+				c_int=0;
+				c_double=0;
 			}
 		}
 

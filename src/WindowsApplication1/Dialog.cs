@@ -451,13 +451,14 @@ namespace WindowsApplication1
 			}					
 		}
 
-        private void zapisi_vo_fajl()
+        private bool zapisi_vo_fajl()
         {
          
 		string pateka="";
 		
 			pateka=form1.savePateka();
-		
+			if(pateka=="")
+				return false;
 		
         string filePath = pateka+"\\Greski_pri_proverka.txt";
 
@@ -479,11 +480,12 @@ namespace WindowsApplication1
             }
             
         }
+        return true;
         }
 
 		private void button1_Click(object sender, System.EventArgs e)
 		{
-            zapisi_vo_fajl();
+            if (zapisi_vo_fajl())
             MessageBox.Show(this, "Табелата со грешки е запишана во фајлот Greski_pri_proverka.txt", "УЈП-Запишување на грешки", MessageBoxButtons.OK, MessageBoxIcon.Information); 
 
 		}
@@ -619,20 +621,24 @@ namespace WindowsApplication1
         {
             if (printDialog1.ShowDialog() == DialogResult.OK)
             {
-                printDocument1.DefaultPageSettings.Landscape = true;
-                string s = "Осигуреникот не е регистриран во ФУЈП  со стаж на осигурување " +
-                           "со зголемено траење или стажот во  (3.17 и 3.18) не е со регистрираниот степен на зголемување.";
-                int p = s.Length;
-                printDocument1.DefaultPageSettings.Margins.Left = 1;
-                printDocument1.DefaultPageSettings.Margins.Top = 1;
-                printDocument1.DefaultPageSettings.Margins.Right= 1;
-                printDocument1.DefaultPageSettings.Margins.Bottom = 1;
+                // The page settings throw as well when no printer is installed.
                 try
                 {
+                    printDocument1.DefaultPageSettings.Landscape = true;
+                    string s = "Осигуреникот не е регистриран во ФУЈП  со стаж на осигурување " +
+                               "со зголемено траење или стажот во  (3.17 и 3.18) не е со регистрираниот степен на зголемување.";
+                    int p = s.Length;
+                    printDocument1.DefaultPageSettings.Margins.Left = 1;
+                    printDocument1.DefaultPageSettings.Margins.Top = 1;
+                    printDocument1.DefaultPageSettings.Margins.Right= 1;
+                    printDocument1.DefaultPageSettings.Margins.Bottom = 1;
                     printDocument1.Print();
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show("Грешка при печатење: " + ex.Message, "УЈП", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    linesPrinted = 0;
+                    brStr = 1;
                 }
             }
         }
@@ -719,16 +725,25 @@ namespace WindowsApplication1
                 y = y + h + m;
 
                 // Page break 100 units above the bottom margin leaves room for the page number
-                // drawn at Bottom - 80; returning here keeps linesPrinted and brStr for the next
-                // PrintPage call.
+                // drawn at Bottom - 80; while rows remain, returning here keeps linesPrinted and
+                // brStr for the next PrintPage call.
                 if (y >= e.MarginBounds.Bottom - 100)
                 {
                     e.Graphics.DrawString(brStr.ToString(), f1, brush, e.MarginBounds.Right - 100, e.MarginBounds.Bottom - 80);
                     // HasMorePages is set only when rows remain, so a page that ends exactly on
-                    // the last row finishes the job without an empty page.
+                    // the last row finishes the job without an empty page, and, as the last page
+                    // below, starts the next Print again at row 0, page 1.
                     if (linesPrinted < greski.Tables[0].Rows.Count)
+                    {
                         e.HasMorePages = true;
-                    brStr++;
+                        brStr++;
+                    }
+                    else
+                    {
+                        linesPrinted = 0;
+                        brStr = 1;
+                    }
+                    brush.Dispose(); br1.Dispose(); upen.Dispose(); f1.Dispose(); f2.Dispose(); f3.Dispose();
                     return;
                 }
             }
@@ -738,6 +753,7 @@ namespace WindowsApplication1
             e.HasMorePages = false;
             linesPrinted=0;
             brStr = 1;
+            brush.Dispose(); br1.Dispose(); upen.Dispose(); f1.Dispose(); f2.Dispose(); f3.Dispose();
         }
 
         private void greskiDG_Navigate(object sender, NavigateEventArgs ne)
@@ -759,9 +775,9 @@ namespace WindowsApplication1
                 {
                     int j = 0;
                     while (j < greski.Tables[0].Rows.Count)
-                        if (greskiDG[j, 0].ToString().Equals(form1.detailDG[redoviOsigurenik[i,0], form1.mapField2Grid("Ред")].ToString())) 
+                        if (greski.Tables[0].DefaultView[j][0].ToString().Equals(form1.detailDG[redoviOsigurenik[i,0], form1.mapField2Grid("Ред")].ToString())) 
                         {
-                            greski.Tables[0].Rows[j].Delete();
+                            greski.Tables[0].DefaultView[j].Delete();
                         }
                         else
                             j++;

@@ -86,7 +86,7 @@ namespace WindowsApplication1
             culture.NumberFormat.NumberDecimalSeparator = ".";
             culture.NumberFormat.NumberGroupSeparator = ",";
             culture.DateTimeFormat.DateSeparator = ".";
-            culture.DateTimeFormat.ShortDatePattern = "dd.mm.yyyy";
+            culture.DateTimeFormat.ShortDatePattern = "dd.MM.yyyy";
 
             parametri = new Parametri(this, culture, "",""); // se go razmrsu parametri.loadSS podocna
 
@@ -618,6 +618,8 @@ namespace WindowsApplication1
 				if (i%10==0) width++;
 				// Widths in map are given for a 1024-pixel screen and scaled by the actual screen
 				// width. For example, 60 on a 1280-wide screen becomes 75.
+				// The handler of an earlier rebuild is taken off first, so each column keeps one.
+				detailDG.TableStyles[0].GridColumnStyles[i].WidthChanged -= new System.EventHandler(this.ColumnWidthChanged);
 				detailDG.TableStyles[0].GridColumnStyles[i].Width = (int)(Convert.ToInt16(width*((double)Screen.PrimaryScreen.Bounds.Size.Width/(double)1024)));
 				detailDG.TableStyles[0].GridColumnStyles[i].WidthChanged += new System.EventHandler(this.ColumnWidthChanged);
 				detailDG.TableStyles[0].GridColumnStyles[i].Alignment = HorizontalAlignment.Right;

@@ -273,9 +273,7 @@ namespace WindowsApplication1
                 Console.WriteLine(exc.Message);
                 MessageBox.Show("Грешка во логиката за валидација"
                             , "УЈП", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                // The log file name is appended directly to the app data path with no separator,
-                // so it lands beside that folder.
-                using (FileStream fs = File.Open(Application.LocalUserAppDataPath + "log.txt",
+                using (FileStream fs = File.Open(Application.LocalUserAppDataPath + "\\log.txt",
                    FileMode.Append, FileAccess.Write, FileShare.None))
                 using (StreamWriter sw = new StreamWriter(fs))
                 {
@@ -347,9 +345,9 @@ namespace WindowsApplication1
                     // the last row.
                     if (iB == strukturaB.Tables[0].Rows.Count) iB = 1;
                 }
-                // A fixed tax level overrides the bracket search; it is stored one-based, so
-                // subtracting 1 keeps it lined up with the iB-1 row reads below.
-                if (F["FixedTaxLevel"].ToString().Length > 0) iB = Convert.ToInt16(F["FixedTaxLevel"].ToString(), culture) - 1;
+                // A fixed tax level overrides the bracket search; it is stored one-based, as the
+                // search counts its brackets from iB = 1, so level 1 is the first bracket.
+                if (F["FixedTaxLevel"].ToString().Length > 0) iB = Convert.ToInt16(F["FixedTaxLevel"].ToString(), culture);
                 // Tax and exemption come from the row before iB while the deduction rate comes
                 // from row iB, so iB must stay at least 1.
                 double Tax = Convert.ToDouble(strukturaB.Tables[0].Rows[iB - 1][5], culture);

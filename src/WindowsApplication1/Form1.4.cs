@@ -294,7 +294,7 @@ namespace WindowsApplication1
 		/// <summary>
 		/// Writes the return as a text file, then encrypts it. Any exception, including the
 		/// ApplicationException thrown after a key-file message, ends in the catch below and is
-		/// appended to the log.
+		/// appended to the log; any other is also shown to the user.
 		/// </summary>
 		private void pratiBtn_Click(object sender, System.EventArgs e)
 		{
@@ -414,9 +414,9 @@ namespace WindowsApplication1
                         writer.WriteLine(buf);
 
 
-                        // Progress share per row out of 85. For example, 10 rows give 8 each. The
-                        // file must have at least one detail row, or this division fails.
-                        int vo = 85 / this.detaillist.Length;
+                        // Progress share per row out of 85. For example, 10 rows give 8 each; a
+                        // return with no detail rows has no share.
+                        int vo = this.detaillist.Length > 0 ? 85 / this.detaillist.Length : 0;
                         this.progresDijalog.faza("Запишување на полињата од дел 3 ред ", 0);
 
                         ar.Clear();
@@ -569,9 +569,11 @@ namespace WindowsApplication1
                 if (progresDijalog != null)
                     progresDijalog.Close();
 
-                // The file name is joined to the path with no separator, so the log is written
-                // next to the user data folder.
-                using (FileStream stream = File.Open(Application.LocalUserAppDataPath + "log.txt", FileMode.Append, FileAccess.Write, FileShare.None))
+                // The key-file messages were shown before their ApplicationException.
+                if (!(ex is ApplicationException))
+                    MessageBox.Show(this, "Грешка при запишување на излезниот фајл! Криптирањето не е извршено.", "УЈП", MessageBoxButtons.OK, MessageBoxIcon.Error);
+
+                using (FileStream stream = File.Open(Application.LocalUserAppDataPath + "\\log.txt", FileMode.Append, FileAccess.Write, FileShare.None))
                 {
                     using (StreamWriter writer = new StreamWriter(stream))
                     {

@@ -162,9 +162,8 @@ namespace WindowsApplication1
 						outfile.WriteLine(strFileLine);
 
 						// Integer division: with more than 85 employee rows the step is 0, and
-						// with no rows at all this line throws DivideByZeroException, which the
-						// outer catch then logs.
-						int increment=85/this.detaillist.Length;
+						// with no rows at all there is no step.
+						int increment=this.detaillist.Length>0 ? 85/this.detaillist.Length : 0;
 
 						this.progresDijalog.faza("Запишување на полињата од дел 3 ред ",0);
 
@@ -204,7 +203,8 @@ namespace WindowsApplication1
 			{
                 Console.WriteLine(e2.Message);
                 this.progresDijalog.Close();
-                using(System.IO.FileStream fs = System.IO.File.Open(Application.LocalUserAppDataPath +"log.txt", System.IO.FileMode.Append, System.IO.FileAccess.Write, System.IO.FileShare.None))
+                MessageBox.Show("Грешка при запишување на фајлот", "УЈП", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                using(System.IO.FileStream fs = System.IO.File.Open(Application.LocalUserAppDataPath +"\\log.txt", System.IO.FileMode.Append, System.IO.FileAccess.Write, System.IO.FileShare.None))
                 {
                     using(StreamWriter log = new StreamWriter(fs))
                     {
@@ -551,8 +551,7 @@ namespace WindowsApplication1
 		/// <summary>
 		/// Builds glFolder\tax number\year. On first use it installs the public .cer into
 		/// glFolder\kod, and, for a new tax number, the .pfx into that number's kod folder. Returns
-		/// "" when the user declines or a copy fails. When the user declines the public key,
-		/// glFolder is returned unchanged.
+		/// "" when the user declines or a copy fails, the public key included.
 		/// </summary>
 		public string savePateka()
 		{
@@ -634,6 +633,8 @@ namespace WindowsApplication1
 					else
 						return "";
 			}
+			else
+				return "";
 			
 			return folder;
 		}

@@ -93,8 +93,9 @@ namespace WindowsApplication1
     public bool check(DetailItem di, DetailItem.Types correctType, int correctSize, int dec)
     {
       // The size and type limits are checked before any parsing, so an overlong value fails
-      // without being parsed.
-      if (di.tip != correctType || di.getContentString().Length > correctSize || (di.getContentString().IndexOf(".") >= 0 && (di.getContentString().Substring(di.getContentString().IndexOf(".", 0), 2).Equals(50) 
+      // without being parsed; a value ending in its decimal point fails, as in the overloads
+      // above.
+      if (di.tip != correctType || di.getContentString().Length > correctSize || (di.getContentString().IndexOf(".") >= 0 && (di.getContentString().EndsWith(".") || di.getContentString().Substring(di.getContentString().IndexOf(".", 0), 2).Equals(50) 
           || di.getContentString().Substring(di.getContentString().IndexOf(".", 0), 2).Equals(0))))
       {
         return false;
