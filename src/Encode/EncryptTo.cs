@@ -145,7 +145,6 @@ namespace Encode
                         pd.faza("Енкриција на содржината", 2);
                         while ((nbytes = fileIn.Read(buffer, 0, 1000)) > 0)
                             csDec.Write(buffer, 0, nbytes);
-                        csDec.Close();
                     }
                     return true;
                 }
@@ -221,8 +220,6 @@ namespace Encode
 
                     fileOut.Write(pots, 0, pots.Length);
                     fileOut.Write(potpis, 0, potpis.Length);
-
-                    fileOut.Close();
                 }
                 if (digPotpis != null) return true;
                 else return false;

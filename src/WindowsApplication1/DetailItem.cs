@@ -245,7 +245,7 @@ namespace WindowsApplication1
 			catch(Exception e)
 			{
 				Console.WriteLine(e.Message);
-				// the text is not a number: no value from the content before it
+				// a text that is not a number keeps no value of the earlier content
 				c_int=0;
 				c_double=0;
 			}
