@@ -33,8 +33,7 @@ namespace Encode
 
         public X509Certificate GetRecipientStoreCert(string cerFile)
         {
-            X509Certificate recip = System.Security.Cryptography.X509Certificates.X509Certificate.CreateFromCertFile(cerFile);
-            return recip;
+            return System.Security.Cryptography.X509Certificates.X509Certificate.CreateFromCertFile(cerFile);
         }
 
         public X509Certificate GetRecipientFileCert(string certfile)
@@ -121,8 +120,7 @@ namespace Encode
 
                 pd.faza("..........",2);
 
-                byte[] keyenc = null;
-                keyenc = DoRSAEncrypt(desProvider.Key, (byte[])certkeymodulus.Clone(), (byte[])certkeyexponent.Clone());
+                byte[] keyenc = DoRSAEncrypt(desProvider.Key, (byte[])certkeymodulus.Clone(), (byte[])certkeyexponent.Clone());
                 if (keyenc == null) return false;
                 CreateFileBytes(encContent, keyenc, keyenc.Length);
 
@@ -143,7 +141,7 @@ namespace Encode
                     {
                         int nbytes;
                         pd.faza("Енкриција на содржината", 2);
-                        while ((nbytes = fileIn.Read(buffer, 0, 1000)) > 0)
+                        while ((nbytes = fileIn.Read(buffer, 0, buffer.Length)) > 0)
                             csDec.Write(buffer, 0, nbytes);
                     }
                     return true;
@@ -184,8 +182,6 @@ namespace Encode
 
         private bool SignFile(string prk,string encContent, string pfxFile, string pfxPassword)
         {
-            byte[] potpis = new byte[] {};
-
             SignedData signer = new SignedDataClass();
             Signer signerId = new SignerClass();
             ICertificate2 CertToSign = new CertificateClass();
@@ -214,9 +210,8 @@ namespace Encode
                 digPotpis = signer.Sign(signerId, true, CAPICOM_ENCODING_TYPE.CAPICOM_ENCODE_ANY);
                 using (FileStream fileOut = new FileStream(encContent, FileMode.Append, FileAccess.Write))
                 {
-                    potpis = Encoding.GetEncoding(1251).GetBytes(digPotpis as string);
-                    byte[] pots = new byte[] {};
-                    pots = Encoding.GetEncoding(1251).GetBytes((potpis.Length).ToString().PadLeft(5, '0'));
+                    byte[] potpis = Encoding.GetEncoding(1251).GetBytes(digPotpis);
+                    byte[] pots = Encoding.GetEncoding(1251).GetBytes((potpis.Length).ToString().PadLeft(5, '0'));
 
                     fileOut.Write(pots, 0, pots.Length);
                     fileOut.Write(potpis, 0, potpis.Length);

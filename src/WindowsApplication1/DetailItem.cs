@@ -60,9 +60,7 @@ namespace WindowsApplication1
 			index=i;			
 			tip=t;
 			
-			string rece = c;//содржи го ова поле и остатокот од редот
-			
-			string []pol= rece.Split(new char[] {';'},2);//зема до ';', остатокот се враќа
+			string []pol= c.Split(new char[] {';'},2);//зема до ';', остатокот се враќа
 			content=pol[0].Trim();
 			len=content.Length;
 			setContent(content);
@@ -80,9 +78,7 @@ namespace WindowsApplication1
 				else
 					tip = Types.string_;
 			
-			string rece = c;//содржи го ова поле и остатокот од редот
-			
-			string []pol= rece.Split(new char[] {';'},2);//зема до ';', остатокот се враќа
+			string []pol= c.Split(new char[] {';'},2);//зема до ';', остатокот се враќа
 			content=pol[0].Trim();
 			len=content.Length;
 			setContent(content);

@@ -39,7 +39,7 @@ namespace WindowsApplication1
 			// another width here.
 			int[] ar=new int[9]{45,40,50,100,80,50,340,175,50};
 			for(int i=0;i<greski.Tables[0].Columns.Count;i++)
-				dg.TableStyles[0].GridColumnStyles[i].Width=(int)System.Convert.ToInt16((ar[i]*System.Windows.Forms.Screen.PrimaryScreen.Bounds.Size.Width)*1.0/1024.0);
+				dg.TableStyles[0].GridColumnStyles[i].Width=System.Convert.ToInt16((ar[i]*System.Windows.Forms.Screen.PrimaryScreen.Bounds.Size.Width)*1.0/1024.0);
 		}
 		private void loadErrors() 
 		{
@@ -129,7 +129,7 @@ namespace WindowsApplication1
 		public bool addRow(int kod, string p30, string row, string pin, string values)
 		{
 			bool grRedica=false;
-			string kod3;kod3=kod.ToString();
+			string kod3=kod.ToString();
 			while(kod3.Length<3) kod3="0"+kod3;
 			DataRow dr=greski.Tables[0].NewRow();
 			//search somewhere in errors table
@@ -195,9 +195,7 @@ namespace WindowsApplication1
 		/// </summary>
 		public bool addRow(int kod, string p30, string row, string pin, string values, string field, string text)
 		{
-			bool grRedica = false;
-			
-			string kod3; kod3 = kod.ToString();
+			string kod3 = kod.ToString();
 			while (kod3.Length < 3) kod3 = "0" + kod3;
 			DataRow dr = greski.Tables[0].NewRow();
 			
@@ -218,8 +216,7 @@ namespace WindowsApplication1
 			greski.Tables[0].DefaultView.Sort = "[ЕМБГ] ASC";
 
 			setColWidth(greskiDG);
-				grRedica = true;
-			return grRedica;
+			return true;
 		}
 		public DataTable getGreskiTable() 
 		{
@@ -436,14 +433,14 @@ namespace WindowsApplication1
 
 			int lastY=System.Windows.Forms.Screen.PrimaryScreen.Bounds.Size.Height;
 			int lastW=System.Windows.Forms.Screen.PrimaryScreen.Bounds.Size.Width;
-			double ax=(double)(lastW*1.0/1024.0);
-			double by=(double)(lastY*1.0/768.0);
+			double ax=lastW*1.0/1024.0;
+			double by=lastY*1.0/768.0;
 			// Scales position and size from a 1024x768 layout; Convert.ToInt16 throws above 32767.
-			this.SetBounds((int)System.Convert.ToInt16((this.Location.X*ax)),(int)System.Convert.ToInt16((this.Location.Y*by)),(int)System.Convert.ToInt16((this.Size.Width*ax)),(int)System.Convert.ToInt16((this.Size.Height*by)));
+			this.SetBounds(System.Convert.ToInt16((this.Location.X*ax)),System.Convert.ToInt16((this.Location.Y*by)),System.Convert.ToInt16((this.Size.Width*ax)),System.Convert.ToInt16((this.Size.Height*by)));
 			int i;
 			for(i=0;i<this.Controls.Count;i++)
 			{
-				this.Controls[i].SetBounds((int)System.Convert.ToInt16((this.Controls[i].Location.X*ax)),(int)System.Convert.ToInt16((this.Controls[i].Location.Y*by)),(int)System.Convert.ToInt16((this.Controls[i].Size.Width*ax)),(int)System.Convert.ToInt16((this.Controls[i].Size.Height*by)));
+				this.Controls[i].SetBounds(System.Convert.ToInt16((this.Controls[i].Location.X*ax)),System.Convert.ToInt16((this.Controls[i].Location.Y*by)),System.Convert.ToInt16((this.Controls[i].Size.Width*ax)),System.Convert.ToInt16((this.Controls[i].Size.Height*by)));
 				// Fonts are only replaced off a 1024-wide screen, scaling 8.25 pt by the same
 				// width factor.
 				if(lastW!=1024)
@@ -454,9 +451,7 @@ namespace WindowsApplication1
         private bool zapisi_vo_fajl()
         {
          
-		string pateka="";
-		
-			pateka=form1.savePateka();
+			string pateka=form1.savePateka();
 			if(pateka=="")
 				return false;
 		
@@ -603,12 +598,12 @@ namespace WindowsApplication1
 					else if(type==2)
 					{
 						int pos=form1.mapField2TxtBoxH2(p2);
-						((Control)form1.del2[pos]).Focus();
+						form1.del2[pos].Focus();
 					}
 					else if(type==1)
 					{
 						int pos=form1.mapField2TxtBoxH1(p2);
-                        ((Control)form1.del1[pos]).Focus();
+                        form1.del1[pos].Focus();
 					}
 
 					postaviGreskiFGvoForma(hitTest.Row);
@@ -625,9 +620,6 @@ namespace WindowsApplication1
                 try
                 {
                     printDocument1.DefaultPageSettings.Landscape = true;
-                    string s = "Осигуреникот не е регистриран во ФУЈП  со стаж на осигурување " +
-                               "со зголемено траење или стажот во  (3.17 и 3.18) не е со регистрираниот степен на зголемување.";
-                    int p = s.Length;
                     printDocument1.DefaultPageSettings.Margins.Left = 1;
                     printDocument1.DefaultPageSettings.Margins.Top = 1;
                     printDocument1.DefaultPageSettings.Margins.Right= 1;

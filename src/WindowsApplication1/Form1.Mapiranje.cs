@@ -500,13 +500,12 @@ namespace WindowsApplication1
                     location[0] = 0;                                
                 int group = (int)map.Rows[i]["group"];
                 //ОД ТУКА ПРЕСМЕТУВАЊЕ на ширина на полињата под група
-                int number = (int)map.Rows[i]["group"];
                 // The group-title label gets the summed width of all the following rows that have
                 // the same group number, so one caption spans the whole run. Only the first label
                 // in a run gets text, and the others stay blank.
                 int j = i + 1;
                 if (j < rowsNumber)
-                    while (number == (int)map.Rows[j]["group"])
+                    while (group == (int)map.Rows[j]["group"])
                     {
                         width += (int)map.Rows[j++]["width"];
                         if (j == rowsNumber)

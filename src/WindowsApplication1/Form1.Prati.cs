@@ -126,28 +126,17 @@ namespace WindowsApplication1
 		    
 			this.detaillistRowNum = new DetailItem[myDataSet.Tables["DetailsTable"].Rows.Count];
 
-            long start0 = System.Environment.TickCount;
-                       
-            long dur1 = 0, dur2 = 0, dur3 = 0, dur4 = 0, dur5 = 0, dur6 = 0;
-
-            int broj = myDataSet.Tables["DetailsTable"].Rows.Count;
             for (i = 0; i < myDataSet.Tables["DetailsTable"].Rows.Count; i++)
 			{
                 // The progress bar maximum was set to the row count just above, so the value stays
                 // in range.
                 statusProgresValue(i);
 
-                dur1 += (System.Environment.TickCount - start0);
-                start0 = (System.Environment.TickCount);
-
 				// The last row of map has no DetailItem in the row array, so each row holds
 				// map.Rows.Count - 1 items.
 				int k = this.map.Rows.Count-1;
 				DetailItem[] d = new DetailItem[k];
 
-                dur4 += (System.Environment.TickCount - start0);
-                start0 = (System.Environment.TickCount);
-                
                 // Column 0 of the grid is kept apart as an integer item per row.
                 DetailItem ri = new DetailItem(k, DetailItem.Types.int_, this.detailDG[i, 0].ToString(), culture);
 				this.detaillistRowNum[i] = ri;
@@ -164,24 +153,13 @@ namespace WindowsApplication1
                     int c = this.mapData2Zeropad(displejBr);
                     if (c > 0)
                         d[displejBr].so_nuli(c);
-
-                    dur6 += (System.Environment.TickCount - start0);
-                    start0 = (System.Environment.TickCount);
-                    dur2 += (System.Environment.TickCount - start0);
-                    start0 = (System.Environment.TickCount);
                 }
 
                 this.detaillist[i] = d;
-
-                dur5 += (System.Environment.TickCount - start0);
-                start0 = (System.Environment.TickCount);
             }
 
             // Runs only after detaillist is fully built, since the tables are made from it.
             this.MakeDataTables(rowReNumber);
-            
-            dur3 += (System.Environment.TickCount - start0);
-            start0 = (System.Environment.TickCount);
 
             detailDG.Enabled = true;
             detailDG.Visible = true;
@@ -326,8 +304,7 @@ namespace WindowsApplication1
 
                     finame = apath + "\\" + finame;
                     // Creates the file, or empties an existing one, before it is rewritten below.
-                    StreamWriter sw = File.CreateText(finame);
-                    sw.Close();
+                    File.CreateText(finame).Close();
 
                     this.progresDijalog = new Progres("Запишување во излезни фајлови");
 
@@ -594,9 +571,7 @@ namespace WindowsApplication1
         /// </summary>
         private void kriptiraj(string contentfile, string cerFile, string pfxFile, string password)
         {
-            string src,dest;
-
-            src = Path.ChangeExtension(contentfile, ".crp");
+            string dest = Path.ChangeExtension(contentfile, ".crp");
             Encode.EncryptTo enc = new Encode.EncryptTo();
             
             progresDijalog.faza("Барање на приватен клуч", 2);
@@ -625,7 +600,7 @@ namespace WindowsApplication1
 
             progresDijalog.faza("Енкрипција на податоците", 5);
                         
-            if (enc.TripleDESEncrypt(contentfile, src, pfxFile, password, progresDijalog))
+            if (enc.TripleDESEncrypt(contentfile, dest, pfxFile, password, progresDijalog))
             {
                 MessageBox.Show(this, "Успешна енкрипција!", "УЈП-Креирање излезен фајл", MessageBoxButtons.OK, MessageBoxIcon.Information);
 

@@ -228,7 +228,6 @@ namespace WindowsApplication1
                     DetailItem[] detail = (DetailItem[])detaillist[j];
                     for (i = 0; i < detail.Length; i++)
                     {
-                        String field = mapData2Field(i);
                         if (!t.check(detail[i], mapData2DataType(i), mapData2DataSize(i)))
                         {
                             Error_code(j, 0 /*Знак: типот на полето не е соодветен*/, rowNo(j), s(j, "3.1."), mapData2Field(i));
@@ -264,9 +263,7 @@ namespace WindowsApplication1
                 // These running values must be zeroed before each validation pass.
                 Sldm = Sfdm = 0;
 
-                bool f = ValidationLogic(true);
-
-                return f;
+                return ValidationLogic(true);
             }
             catch (Exception exc)
             {
@@ -362,7 +359,7 @@ namespace WindowsApplication1
                 }
                 // Net at or below the threshold cte pays no deduction, so the middle term of the
                 // formula becomes zero.
-                if (Net_s <= cte) Ded = Convert.ToDouble(0, culture);
+                if (Net_s <= cte) Ded = 0;
 
                 double down = 0;
                 // Only contributions flagged with tax formula indicator 1 add to the divisor;
@@ -453,7 +450,7 @@ namespace WindowsApplication1
 
         private bool loadF2NetSalaryIndicator(String obvrznik, String obvrska)
         {
-            DataTable tF = (DataTable)strukturaF.Tables["F"];
+            DataTable tF = strukturaF.Tables["F"];
             DataRow[] tempRows = tF.Select("[PayerCode]='" + obvrznik + "'" +
                                 "AND [ObligationCode]='" + obvrska + "'");
             // Anything other than exactly one matching payer and obligation row counts as not
@@ -636,12 +633,11 @@ namespace WindowsApplication1
         }
         private int loadIrow(int i)
         {            
-            String service = serv_c;
             String incre = incre_c;
             // An empty increase code is matched as "0", the same as in the J lookup.
             if (incre.Length == 0) incre = "0";
             DataTable tI = strukturaI.Tables[0];
-            DataRow[] rr = tI.Select("[ServiceCode]='" + service + "'" +
+            DataRow[] rr = tI.Select("[ServiceCode]='" + serv_c + "'" +
                                      " AND " +
                                      "[IncreaseCode]='" + incre + "'");
 
@@ -677,7 +673,7 @@ namespace WindowsApplication1
         private double doubleF(String field) => Convert.ToDouble(F[field].ToString(), culture);
         private int loadFrows()
         {
-            DataTable tF = (DataTable)strukturaF.Tables["F"];
+            DataTable tF = strukturaF.Tables["F"];
             DataRow[] rr = tF.Select("[PayerCode]='" +
                                      hdr1[3].getContentString() +
                                      "'" +

@@ -238,8 +238,7 @@ namespace WindowsApplication1
 					{
 						// A file name shorter than 9 characters makes Substring throw. Both
 						// prefixes then become empty and the user is asked for the file type.
-						string s5 = inputFile.Substring(i, 9);
-						rem = s5;
+						rem = inputFile.Substring(i, 9);
 						s4 = inputFile.Substring(i, 4);
 					}
 					catch(Exception ex)
@@ -292,12 +291,11 @@ namespace WindowsApplication1
 					// An MPI3 parameter line carries two more values (C6 and bruto) than an MPPP
 					// one, which shifts every later field by two.
 					if (fileType.Equals("MPI3")) count += 2;
-					string[] hMPP = new string[count];
 					// Split is capped at count+1 pieces, so the last piece holds whatever follows
 					// the expected parameters; if it is not empty the line has too many fields. If
 					// the line has too few fields, indexing hMPP[count] throws and the catch below
 					// reports the line number.
-					hMPP = line.Split(new char[] {';'}, count+1);
+					string[] hMPP = line.Split(new char[] {';'}, count+1);
 					if (hMPP[count].Length > 0)
 					{
 						MessageBox.Show("Грешка во читањето на фајлот\nПовеќе полиња во делот со параметри", "УЈП", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -620,7 +618,7 @@ namespace WindowsApplication1
 				// width. For example, 60 on a 1280-wide screen becomes 75.
 				// The handler of an earlier rebuild is taken off first, so each column keeps one.
 				detailDG.TableStyles[0].GridColumnStyles[i].WidthChanged -= new System.EventHandler(this.ColumnWidthChanged);
-				detailDG.TableStyles[0].GridColumnStyles[i].Width = (int)(Convert.ToInt16(width*((double)Screen.PrimaryScreen.Bounds.Size.Width/(double)1024)));
+				detailDG.TableStyles[0].GridColumnStyles[i].Width = Convert.ToInt16(width*((double)Screen.PrimaryScreen.Bounds.Size.Width/1024));
 				detailDG.TableStyles[0].GridColumnStyles[i].WidthChanged += new System.EventHandler(this.ColumnWidthChanged);
 				detailDG.TableStyles[0].GridColumnStyles[i].Alignment = HorizontalAlignment.Right;
 			}
@@ -713,7 +711,6 @@ namespace WindowsApplication1
 
 		private void promena_na_kelija(object sender, System.EventArgs e)
 		{
-			int warn = detailDG.CurrentCell.ColumnNumber;
 			int col = detailDG.CurrentCell.ColumnNumber;
 			// If every row has been deleted, the blank detail items are recreated so the grid has
 			// a row to work with.
@@ -723,7 +720,7 @@ namespace WindowsApplication1
 			}
 			if (col==0) detailDG.CurrentCell = new DataGridCell(detailDG.CurrentCell.RowNumber,1);
 
-			helpProvider1.SetHelpKeyword(detailDG, "MPINClient_Help.chm::/"+help[warn]);
+			helpProvider1.SetHelpKeyword(detailDG, "MPINClient_Help.chm::/"+help[col]);
 			// The panel is scrolled when the current column is outside the visible range.
 			if (col>lastVisibleColumn | col<firstVisibleColumn) pomestiScroll(col);
 

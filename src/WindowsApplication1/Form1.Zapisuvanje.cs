@@ -68,7 +68,7 @@ namespace WindowsApplication1
 						// exception is rethrown to the outer handler.
 						try
 						{
-							double test = System.Convert.ToDouble(this.strukturaB.Tables[0].Rows[2][1], this.culture);
+							System.Convert.ToDouble(this.strukturaB.Tables[0].Rows[2][1], this.culture);
 						}
 						catch (System.Exception e1)
 						{
