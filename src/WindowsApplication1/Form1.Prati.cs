@@ -93,7 +93,7 @@ namespace WindowsApplication1
 
             this.statusInfo(info);
 
-            promeniPozicija(5);
+            promeniPozicija(brojFiksniPolinja);
 
             hScrollBar1.Value = 0;
 

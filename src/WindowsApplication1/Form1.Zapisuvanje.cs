@@ -446,9 +446,9 @@ namespace WindowsApplication1
 				this.greskiBtn.Enabled = false;
 				this.disketa.Enabled = false;
 				this.greskiDG.Visible = false;
-				// Resets the view to column 5 and the scroll to 0 before the data is
-				// reinitialized.
-				this.promeniPozicija(5);
+				// Resets the view to the first column after the fixed ones and the scroll to 0
+				// before the data is reinitialized.
+				this.promeniPozicija(brojFiksniPolinja);
 				this.hScrollBar1.Value = 0;
 				this.initializeData();
 				int i;
@@ -480,7 +480,7 @@ namespace WindowsApplication1
 				this.greskiBtn.Enabled = false;
 				this.disketa.Enabled = false;
 				this.greskiDG.Visible = false;
-				this.promeniPozicija(5);
+				this.promeniPozicija(brojFiksniPolinja);
 				this.hScrollBar1.Value = 0;
                 this.initializeData();
 			}
