@@ -431,10 +431,10 @@ namespace WindowsApplication1
 		private void resetSize()
 		{			
 
-			int lastY=System.Windows.Forms.Screen.PrimaryScreen.Bounds.Size.Height;
-			int lastW=System.Windows.Forms.Screen.PrimaryScreen.Bounds.Size.Width;
-			double ax=lastW*1.0/1024.0;
-			double by=lastY*1.0/768.0;
+			int screenHeight=System.Windows.Forms.Screen.PrimaryScreen.Bounds.Size.Height;
+			int screenWidth=System.Windows.Forms.Screen.PrimaryScreen.Bounds.Size.Width;
+			double ax=screenWidth*1.0/1024.0;
+			double by=screenHeight*1.0/768.0;
 			// Scales position and size from a 1024x768 layout; Convert.ToInt16 throws above 32767.
 			this.SetBounds(System.Convert.ToInt16((this.Location.X*ax)),System.Convert.ToInt16((this.Location.Y*by)),System.Convert.ToInt16((this.Size.Width*ax)),System.Convert.ToInt16((this.Size.Height*by)));
 			int i;
@@ -443,7 +443,7 @@ namespace WindowsApplication1
 				this.Controls[i].SetBounds(System.Convert.ToInt16((this.Controls[i].Location.X*ax)),System.Convert.ToInt16((this.Controls[i].Location.Y*by)),System.Convert.ToInt16((this.Controls[i].Size.Width*ax)),System.Convert.ToInt16((this.Controls[i].Size.Height*by)));
 				// Fonts are only replaced off a 1024-wide screen, scaling 8.25 pt by the same
 				// width factor.
-				if(lastW!=1024)
+				if(screenWidth!=1024)
 					this.Controls[i].Font=new System.Drawing.Font("Sans Serif",(float)(8.25*ax));
 			}					
 		}

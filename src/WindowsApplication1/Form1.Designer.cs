@@ -528,7 +528,7 @@ namespace WindowsApplication1
             this.hScrollBar1.Maximum = 109;
             this.hScrollBar1.LargeChange = 10;
             this.hScrollBar1.SmallChange = 1;
-            this.hScrollBar1.Scroll += new System.Windows.Forms.ScrollEventHandler(this.skroliranje2);
+            this.hScrollBar1.Scroll += new System.Windows.Forms.ScrollEventHandler(this.skroliranje);
             // 
             // lbl41
             // 
@@ -775,7 +775,7 @@ namespace WindowsApplication1
         /// <summary>
         /// The text of the field (e.g. "3.1.") in detail row j.
         /// </summary>
-        private string s(int j, string field)
+        private string vrednost(int j, string field)
         {
             return ((DetailItem[])detaillist[j])[mapField2Data(field)].getContentString();
         }

@@ -404,15 +404,15 @@ namespace WindowsApplication1
             return (int)mapHashT[field];
         }
 
-        public int mapField2TxtBoxH1(string dataIndex)
+        public int mapField2TxtBoxH1(string field)
         {
-            DataRow[] row = mapH1.Select("[fieldno]='" + dataIndex + "'");
+            DataRow[] row = mapH1.Select("[fieldno]='" + field + "'");
             return (int)row[0]["label_cell"];
         }
 
-        public int mapField2TxtBoxH2(string dataIndex)
+        public int mapField2TxtBoxH2(string field)
         {
-            DataRow[] row = mapH2.Select("[fieldno]='" + dataIndex + "'");
+            DataRow[] row = mapH2.Select("[fieldno]='" + field + "'");
             return (int)row[0]["label_cell"];
         }
 

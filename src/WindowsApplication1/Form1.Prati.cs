@@ -203,11 +203,11 @@ namespace WindowsApplication1
         /// </summary>
         private void resetSize()
         {
-            int heigthFactor1 = Screen.PrimaryScreen.Bounds.Size.Height;
-            int widthFactor1 = Screen.PrimaryScreen.Bounds.Size.Width;
+            int screenHeight = Screen.PrimaryScreen.Bounds.Size.Height;
+            int screenWidth = Screen.PrimaryScreen.Bounds.Size.Width;
 
-            double widthFactor = widthFactor1 * 1.0 / 1024.0;
-            double heigthFactor = heigthFactor1 * 1.0 / 768.0;
+            double widthFactor = screenWidth * 1.0 / 1024.0;
+            double heigthFactor = screenHeight * 1.0 / 768.0;
             float x = (float)widthFactor;
             
             // Convert.ToInt16 rounds to the nearest integer and throws if a scaled value leaves
@@ -220,7 +220,7 @@ namespace WindowsApplication1
                 this.Controls[i].SetBounds(Convert.ToInt16(this.Controls[i].Location.X * widthFactor), Convert.ToInt16(this.Controls[i].Location.Y * heigthFactor), Convert.ToInt16(this.Controls[i].Size.Width * widthFactor), Convert.ToInt16(this.Controls[i].Size.Height * heigthFactor));
                 // At a width of exactly 1024 the designer fonts are kept. Fonts follow only the
                 // width factor.
-                if (widthFactor1 != 1024)
+                if (screenWidth != 1024)
                     this.Controls[i].Font = new System.Drawing.Font("Sans Serif", (float)(8.25 * x));
             }
 
@@ -228,38 +228,38 @@ namespace WindowsApplication1
             for (i = 0; i < this.panel1.Controls.Count; i++)
             {
                 this.panel1.Controls[i].SetBounds(Convert.ToInt16(this.panel1.Controls[i].Location.X * widthFactor), Convert.ToInt16(this.panel1.Controls[i].Location.Y * heigthFactor), Convert.ToInt16(this.panel1.Controls[i].Size.Width * widthFactor), Convert.ToInt16(this.panel1.Controls[i].Size.Height * heigthFactor));
-                if (widthFactor1 != 1024)
+                if (screenWidth != 1024)
                     this.panel1.Controls[i].Font = new System.Drawing.Font("Sans Serif", (float)(8.25 * x));
             }
 
             for (i = 0; i < this.groupBox.Controls.Count; i++)
             {
                 this.groupBox.Controls[i].SetBounds(Convert.ToInt16(this.groupBox.Controls[i].Location.X * widthFactor), Convert.ToInt16(this.groupBox.Controls[i].Location.Y * heigthFactor), Convert.ToInt16(this.groupBox.Controls[i].Size.Width * widthFactor), Convert.ToInt16(this.groupBox.Controls[i].Size.Height * heigthFactor));
-                if (widthFactor1 != 1024)
+                if (screenWidth != 1024)
                     this.groupBox.Controls[i].Font = new System.Drawing.Font("Sans Serif", (float)(8.25 * x));
             }
             for (i = 0; i < this.panel2.Controls.Count; i++)
             {
                 this.panel2.Controls[i].SetBounds(Convert.ToInt16(this.panel2.Controls[i].Location.X * widthFactor), Convert.ToInt16(this.panel2.Controls[i].Location.Y * heigthFactor), Convert.ToInt16(this.panel2.Controls[i].Size.Width * widthFactor), Convert.ToInt16(this.panel2.Controls[i].Size.Height * heigthFactor));
-                if (widthFactor1 != 1024)
+                if (screenWidth != 1024)
                     this.panel2.Controls[i].Font = new System.Drawing.Font("Sans Serif", (float)(8.25 * x));
             }
             for (i = 0; i < this.panel3.Controls.Count; i++)
             {
                 this.panel3.Controls[i].SetBounds(Convert.ToInt16(this.panel3.Controls[i].Location.X * widthFactor), Convert.ToInt16(this.panel3.Controls[i].Location.Y * heigthFactor), Convert.ToInt16(this.panel3.Controls[i].Size.Width * widthFactor), Convert.ToInt16(this.panel3.Controls[i].Size.Height * heigthFactor));
-                if (widthFactor1 != 1024)
+                if (screenWidth != 1024)
                     this.panel3.Controls[i].Font = new System.Drawing.Font("Sans Serif", (float)(8.25 * x));
             }
             for (i = 0; i < this.panel4.Controls.Count; i++)
             {
                 this.panel4.Controls[i].SetBounds(Convert.ToInt16(this.panel4.Controls[i].Location.X * widthFactor), Convert.ToInt16(this.panel4.Controls[i].Location.Y * heigthFactor), Convert.ToInt16(this.panel4.Controls[i].Size.Width * widthFactor), Convert.ToInt16(this.panel4.Controls[i].Size.Height * heigthFactor));
-                if (widthFactor1 != 1024)
+                if (screenWidth != 1024)
                     this.panel4.Controls[i].Font = new System.Drawing.Font("Sans Serif", (float)(8.25 * x));
             }
             for (i = 0; i < this.panel5.Controls.Count; i++)
             {
                 this.panel5.Controls[i].SetBounds(Convert.ToInt16(this.panel5.Controls[i].Location.X * widthFactor), Convert.ToInt16(this.panel5.Controls[i].Location.Y * heigthFactor), Convert.ToInt16(this.panel5.Controls[i].Size.Width * widthFactor), Convert.ToInt16(this.panel5.Controls[i].Size.Height * heigthFactor));
-                if (widthFactor1 != 1024)
+                if (screenWidth != 1024)
                     this.panel5.Controls[i].Font = new System.Drawing.Font("Sans Serif", (float)(8.25 * x));
             }
 

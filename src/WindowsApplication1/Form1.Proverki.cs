@@ -230,21 +230,21 @@ namespace WindowsApplication1
                     {
                         if (!t.check(detail[i], mapData2DataType(i), mapData2DataSize(i)))
                         {
-                            Error_code(j, 0 /*Знак: типот на полето не е соодветен*/, rowNo(j), s(j, "3.1."), mapData2Field(i));
+                            Error_code(j, 0 /*Знак: типот на полето не е соодветен*/, rowNo(j), vrednost(j, "3.1."), mapData2Field(i));
                         }
 
                         // A numeric field that passed the size check can still fail for decimals,
                         // so both checks may add an error for the same field.
                         if (!t.checkNoDecimals(detail[i], mapData2DataType(i)))
                         {
-                            Error_code(j, 0, rowNo(j), s(j, "3.1."), mapData2Field(i));
+                            Error_code(j, 0, rowNo(j), vrednost(j, "3.1."), mapData2Field(i));
                         }
 
                         if (mapData2Mandatory(i))
                             if (!m.check(detail[i]))
                                 Error_code(j,
                                     mapField2ErrorCode(mapData2Field(i)),
-                                    rowNo(j), s(j, "3.1."), mapData2Field(i));
+                                    rowNo(j), vrednost(j, "3.1."), mapData2Field(i));
                     }
                 }
 
@@ -512,14 +512,14 @@ namespace WindowsApplication1
             // compared with the date columns; this ordering holds only if the month is always two
             // digits.
             double date = Convert.ToDouble(hdr1[1].getContentString() + hdr1[0].getContentString(), culture);
-            String incr = s(i, "3.18.");
+            String incr = vrednost(i, "3.18.");
             // An empty increase code is looked up as "0", the code the table uses for no increase.
             if (incr.Length == 0) incr = "0";
             DataRow[] rr = strukturaJ.Tables[0].Select("[IncreaseCode]='" + incr + "'");
             if (rr.Length > 0)
             {
                 double iod, ioe;
-                bool zebra = false;
+                bool najden = false;
                 int j;
                 // The first row whose date range includes the period wins; the bounds are
                 // inclusive.
@@ -529,11 +529,11 @@ namespace WindowsApplication1
                     ioe = Convert.ToDouble(rr[j][3], culture);
                     if (date >= iod && date <= ioe)
                     {
-                        zebra = true;
+                        najden = true;
                         break;
                     }
                 }
-                if (zebra)
+                if (najden)
                 {
                     J = rr[j];
                     return 1;
@@ -602,7 +602,7 @@ namespace WindowsApplication1
                                      "'" +
                                      " AND " +
                                      "[InsuranceCode]='" +
-                                     s(i, "3.9.") +
+                                     vrednost(i, "3.9.") +
                                      "'");
 
             // As with H, G keeps its old row when nothing matches; only the count tells if it is

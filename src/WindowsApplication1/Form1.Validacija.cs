@@ -57,7 +57,7 @@ namespace WindowsApplication1
             foreach (int j in redovi)
             {
                 DetailItem[] detail = (DetailItem[])detaillist[j];
-                string red = rowNo(j), pin = s(j, "3.1.");
+                string red = rowNo(j), pin = vrednost(j, "3.1.");
                 Func<string, double> iznos = pole => detail[mapField2Data(pole)].getContentDouble();
 
                 if (!embg.check(detail[mapField2Data("3.1.")]))
@@ -66,17 +66,17 @@ namespace WindowsApplication1
                     Error_code(j, 8, red, pin, pin);
 
                 // шифрите во нивните табели
-                if (loadGrow(j) == 0) Error_code(j, mapField2ErrorCode("3.9."), red, pin, s(j, "3.9."));
-                if (!loadMrow(s(j, "3.4.ц"))) Error_code(j, mapField2ErrorCode("3.4.ц"), red, pin, s(j, "3.4.ц"));
-                if (loadJrow(j) == 0) Error_code(j, mapField2ErrorCode("3.18."), red, pin, s(j, "3.18."));
-                if (s(j, "3.23.").Length > 0 && loadHrow(j) == 0) Error_code(j, mapField2ErrorCode("3.23."), red, pin, s(j, "3.23."));
-                serv_c = s(j, "3.17.");
-                incre_c = s(j, "3.18.");
+                if (loadGrow(j) == 0) Error_code(j, mapField2ErrorCode("3.9."), red, pin, vrednost(j, "3.9."));
+                if (!loadMrow(vrednost(j, "3.4.ц"))) Error_code(j, mapField2ErrorCode("3.4.ц"), red, pin, vrednost(j, "3.4.ц"));
+                if (loadJrow(j) == 0) Error_code(j, mapField2ErrorCode("3.18."), red, pin, vrednost(j, "3.18."));
+                if (vrednost(j, "3.23.").Length > 0 && loadHrow(j) == 0) Error_code(j, mapField2ErrorCode("3.23."), red, pin, vrednost(j, "3.23."));
+                serv_c = vrednost(j, "3.17.");
+                incre_c = vrednost(j, "3.18.");
                 if (serv_c.Length > 0 && loadIrow(j) == 0) Error_code(j, mapField2ErrorCode("3.17."), red, pin, serv_c + " ; " + incre_c);
-                if (s(j, "3.17.б").Length > 0 && strukturaN.Tables["N"].Select("[code_3.17b]='" + s(j, "3.17.б").Replace("'", "''") + "'").Length == 0)
-                    Error_code(j, mapField2ErrorCode("3.17.б"), red, pin, s(j, "3.17.б"));
+                if (vrednost(j, "3.17.б").Length > 0 && strukturaN.Tables["N"].Select("[code_3.17b]='" + vrednost(j, "3.17.б").Replace("'", "''") + "'").Length == 0)
+                    Error_code(j, mapField2ErrorCode("3.17.б"), red, pin, vrednost(j, "3.17.б"));
                 if (period >= mapField2VDate("3.30.") && !vidPresmetka.check("3.30.", detail[mapField2Data("3.30.")], new int[] { 1, 2 }, ref greskiTekst, ref hint))
-                    Error_code(j, 9, red, pin, s(j, "3.30."));
+                    Error_code(j, 9, red, pin, vrednost(j, "3.30."));
 
                 // нето и бруто
                 double neto = iznos("3.7.") + iznos("3.8.") + iznos("3.10.") + iznos("3.11.") + iznos("3.12.");
@@ -172,26 +172,26 @@ namespace WindowsApplication1
             Hashtable osigurenici = new Hashtable();
             foreach (int j in redovi)
             {
-                if (osigurenici[s(j, "3.1.")] == null) osigurenici[s(j, "3.1.")] = new ArrayList();
-                ((ArrayList)osigurenici[s(j, "3.1.")]).Add(j);
+                if (osigurenici[vrednost(j, "3.1.")] == null) osigurenici[vrednost(j, "3.1.")] = new ArrayList();
+                ((ArrayList)osigurenici[vrednost(j, "3.1.")]).Add(j);
             }
             if (site) tot_emp = osigurenici.Count;
             foreach (ArrayList osigurenik in osigurenici.Values)
             {
                 int redovni = 0;
                 foreach (int j in osigurenik)
-                    if (s(j, "3.30.").Equals("1") && ++redovni == 2)
+                    if (vrednost(j, "3.30.").Equals("1") && ++redovni == 2)
                     {
                         string g = "", h = "";
                         kontrola.embg_kontrola(rowNo(j), "3.30.", ref g, ref h);
-                        Error_code1(j, 12, rowNo(j), s(j, "3.1."), s(j, "3.30."), "3.30.", g.Split('\n')[6]);
+                        Error_code1(j, 12, rowNo(j), vrednost(j, "3.1."), vrednost(j, "3.30."), "3.30.", g.Split('\n')[6]);
                     }
                 if (redovni == 0)
                 {
                     int j = (int)osigurenik[0];
                     string g = "", h = "";
                     kontrola.samoedna_kontrola(rowNo(j), "30", ref g, ref h);
-                    Error_code1(j, 12, rowNo(j), s(j, "3.1."), "", "3.30.", g.Split('\n')[6]);
+                    Error_code1(j, 12, rowNo(j), vrednost(j, "3.1."), "", "3.30.", g.Split('\n')[6]);
                 }
             }
 

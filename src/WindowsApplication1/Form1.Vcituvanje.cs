@@ -232,21 +232,21 @@ namespace WindowsApplication1
 				{
 					inputFile = openFileDialog1.FileName; //Sets the input file to the file you selected
 					int i = inputFile.LastIndexOf(Path.DirectorySeparatorChar)+1;
-					string s4;
-					string rem;
+					string prefiks;
+					string privPrefiks;
 					try
 					{
 						// A file name shorter than 9 characters makes Substring throw. Both
 						// prefixes then become empty and the user is asked for the file type.
-						rem = inputFile.Substring(i, 9);
-						s4 = inputFile.Substring(i, 4);
+						privPrefiks = inputFile.Substring(i, 9);
+						prefiks = inputFile.Substring(i, 4);
 					}
 					catch(Exception ex)
 					{
-						s4 = rem = "";
+						prefiks = privPrefiks = "";
 					}
-					if (s4 == "MPPP" | rem == "priv_MPPP") fileType = "MPPP";
-                    else if (rem == "priv_MPI3" | s4 == "MPI3")  fileType = "MPI3"; 
+					if (prefiks == "MPPP" | privPrefiks == "priv_MPPP") fileType = "MPPP";
+                    else if (privPrefiks == "priv_MPI3" | prefiks == "MPI3")  fileType = "MPI3"; 
 					else
 					{
 						fileTypeDialog dlg = new fileTypeDialog(this);

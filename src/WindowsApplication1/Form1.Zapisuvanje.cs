@@ -335,7 +335,7 @@ namespace WindowsApplication1
 			setFirstVisibleColumnInDG(this.firstVisibleColumn);
 			
 		}
-		private void skroliranje2(object sender, System.Windows.Forms.ScrollEventArgs e)
+		private void skroliranje(object sender, System.Windows.Forms.ScrollEventArgs e)
 		{
 			// Adds LargeChange-1 so that the thumb's right edge, not its left, is used as the
 			// percentage, capped at 100.
