@@ -652,14 +652,14 @@ namespace WindowsApplication1
             int h = f1.Height;
 
 
-            int red = 50, p30 = 10, m = 10, kolona = 30, p30_w = 30, ime = 30, emb_w = 80, G_w = 30, sifra = 50, opis=570, pv = 150;
+            int red = 50, p30 = 10, m = 10, red_w = 30, p30_w = 30, pole_w = 30, emb_w = 80, G_w = 30, sifra = 50, opis=570, pv = 150;
 
             Graphics g = e.Graphics;
             // Mono's printer graphics clip text drawn in a layout rectangle away entirely.
             StringFormat bezKlip = new StringFormat(StringFormatFlags.NoClip);
 
 
-            RectangleF p30_r, p30_out_r, p30_g_r, p30_sifra_r, p30_opis_r, p30_name_r, p30_embg_r, p30_pv_r;
+            RectangleF red_r, p30_r, pole_r, sifra_r, gp_r, embg_r, opis_r, pv_r;
            
             string[] arr = new string[6] { "Грешки при проверка на МПИН-Пријава за:", form1.hdr1[0].getContentString(), "/", form1.hdr1[1].getContentString(), " за даночен број: ", Form1.gethdr20() };
             g.DrawString(String.Concat(arr), f2, br1, x, y);
@@ -667,28 +667,26 @@ namespace WindowsApplication1
 
             // Every column starts at x plus the sum of the widths before it, plus p30 for columns
             // after the first two; with x = 0 the "Поле" cell starts at 30 + 30 + 10 = 70.
-            p30_r = new RectangleF(x, y, kolona, h);
-            p30_out_r = new RectangleF(x + kolona, y, p30_w, h);
-            p30_g_r = new RectangleF(x + kolona + p30_w + p30, y, ime, h);
+            red_r = new RectangleF(x, y, red_w, h);
+            p30_r = new RectangleF(x + red_w, y, p30_w, h);
+            pole_r = new RectangleF(x + red_w + p30_w + p30, y, pole_w, h);
 
-            p30_name_r = new RectangleF(x + kolona + p30_w + ime + p30, y, emb_w, h);
-            p30_opis_r = new RectangleF(x + kolona + p30_w + ime + emb_w + p30, y, G_w, h);
-            p30_sifra_r = new RectangleF(x + kolona + p30_w + ime + emb_w + G_w + p30, y, sifra, h);
-            // The rectangle names do not match their headers: p30_embg_r holds "Опис" and
-            // p30_name_r holds "ЕМБГ"; the placement follows the sum of widths, not the name.
-            p30_embg_r = new RectangleF(x + kolona + p30_w + ime + emb_w + sifra + G_w + p30, y, opis, h);
-            p30_pv_r = new RectangleF(x + kolona + p30_w + ime + emb_w + sifra + G_w + opis + p30, y, pv, h);
+            embg_r = new RectangleF(x + red_w + p30_w + pole_w + p30, y, emb_w, h);
+            gp_r = new RectangleF(x + red_w + p30_w + pole_w + emb_w + p30, y, G_w, h);
+            sifra_r = new RectangleF(x + red_w + p30_w + pole_w + emb_w + G_w + p30, y, sifra, h);
+            opis_r = new RectangleF(x + red_w + p30_w + pole_w + emb_w + sifra + G_w + p30, y, opis, h);
+            pv_r = new RectangleF(x + red_w + p30_w + pole_w + emb_w + sifra + G_w + opis + p30, y, pv, h);
 
 
             string[] s1 = new string[] { "Ред", "3.0", "Поле", "ЕМБГ", "Г/П", "Шифра", "Опис", "Пресметани Вредности" };
-            e.Graphics.DrawString(s1[0], f3, brush, p30_r, bezKlip);
-            e.Graphics.DrawString(s1[1], f3, brush, p30_out_r, bezKlip);
-            e.Graphics.DrawString(s1[2], f3, brush, p30_g_r, bezKlip);         
-            e.Graphics.DrawString(s1[3], f3, brush, p30_name_r, bezKlip);
-            e.Graphics.DrawString(s1[4], f3, brush, p30_opis_r, bezKlip);
-            e.Graphics.DrawString(s1[5], f3, brush, p30_sifra_r, bezKlip);
-            e.Graphics.DrawString(s1[6], f3, brush, p30_embg_r, bezKlip);
-            e.Graphics.DrawString(s1[7], f3, brush, p30_pv_r, bezKlip);
+            e.Graphics.DrawString(s1[0], f3, brush, red_r, bezKlip);
+            e.Graphics.DrawString(s1[1], f3, brush, p30_r, bezKlip);
+            e.Graphics.DrawString(s1[2], f3, brush, pole_r, bezKlip);         
+            e.Graphics.DrawString(s1[3], f3, brush, embg_r, bezKlip);
+            e.Graphics.DrawString(s1[4], f3, brush, gp_r, bezKlip);
+            e.Graphics.DrawString(s1[5], f3, brush, sifra_r, bezKlip);
+            e.Graphics.DrawString(s1[6], f3, brush, opis_r, bezKlip);
+            e.Graphics.DrawString(s1[7], f3, brush, pv_r, bezKlip);
             y = y + h + m;
             e.Graphics.DrawLine(upen, x, y, x + 1050,y);
             y = y + h + m;
@@ -699,20 +697,20 @@ namespace WindowsApplication1
             for (int i = this.linesPrinted; i < greski.Tables[0].Rows.Count; i++)
             {
                 linesPrinted++;
-                p30_r.Y = p30_out_r.Y = p30_g_r.Y = p30_name_r.Y = p30_opis_r.Y = p30_sifra_r.Y = p30_embg_r.Y = p30_pv_r.Y = y;
+                red_r.Y = p30_r.Y = pole_r.Y = embg_r.Y = gp_r.Y = sifra_r.Y = opis_r.Y = pv_r.Y = y;
                 // Columns.Count - 1 leaves out the last column (Помош), so only the eight columns
                 // with header cells are printed.
                 for (int z = 0; z < greski.Tables[0].Columns.Count - 1; z++)
                     switch (z)
                     {
-                        case 0: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_r, bezKlip); break;
-                        case 1: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_out_r, bezKlip); break;
-                        case 2: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_g_r, bezKlip); break;
-                        case 3: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_name_r, bezKlip); break;                      
-                        case 4: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_opis_r, bezKlip); break;
-                        case 5: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_sifra_r, bezKlip); break;
-                        case 6: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_embg_r, bezKlip); break;
-                        case 7: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_pv_r, bezKlip); break;
+                        case 0: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, red_r, bezKlip); break;
+                        case 1: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, p30_r, bezKlip); break;
+                        case 2: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, pole_r, bezKlip); break;
+                        case 3: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, embg_r, bezKlip); break;                      
+                        case 4: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, gp_r, bezKlip); break;
+                        case 5: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, sifra_r, bezKlip); break;
+                        case 6: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, opis_r, bezKlip); break;
+                        case 7: e.Graphics.DrawString(greskiDG[i, z].ToString(), f1, brush, pv_r, bezKlip); break;
                     }
                 y = y + h + m;
 
