@@ -263,7 +263,7 @@ namespace Tests
                 string godina = Path.Combine(Ui.Dir, "prijavi", "4030999123458", "2025");
                 Directory.CreateDirectory(godina);
                 Form1 f = Check(g => Set(g, 0, "3.1.", "0101990450007"));
-                Ui.Call(Ui.Get<Dialog>(f, "dijalog"), "button1_Click", null, EventArgs.Empty);
+                Ui.Call(Ui.Get<Dialog>(f, "dijalog"), "btnZapisi_Click", null, EventArgs.Empty);
                 string[] lines = File.ReadAllLines(Path.Combine(godina, "Greski_pri_proverka.txt"));
                 Assert.Single(lines);
                 Assert.Equal(new[] { "1", "1", "3.1.", "0101990450007", "Грешка", "010" }, lines[0].Split('\t').Take(6));

@@ -12,9 +12,9 @@ namespace WindowsApplication1
 	public class BarajMBG : System.Windows.Forms.Form
 	{
 		private System.Windows.Forms.Label label1;
-		private System.Windows.Forms.TextBox textBox1;
-		private System.Windows.Forms.Button button1;
-		private System.Windows.Forms.Button button2;
+		private System.Windows.Forms.TextBox mbgTB;
+		private System.Windows.Forms.Button najdiBtn;
+		private System.Windows.Forms.Button otkaziBtn;
 		private System.ComponentModel.Container components = null;
 		private Int32 findnext;
 		private string prev;
@@ -51,9 +51,9 @@ namespace WindowsApplication1
 		private void InitializeComponent()
 		{
 			this.label1 = new System.Windows.Forms.Label();
-			this.textBox1 = new System.Windows.Forms.TextBox();
-			this.button1 = new System.Windows.Forms.Button();
-			this.button2 = new System.Windows.Forms.Button();
+			this.mbgTB = new System.Windows.Forms.TextBox();
+			this.najdiBtn = new System.Windows.Forms.Button();
+			this.otkaziBtn = new System.Windows.Forms.Button();
 			this.SuspendLayout();
 			// 
 			// label1
@@ -65,38 +65,38 @@ namespace WindowsApplication1
 			this.label1.TabIndex = 0;
 			this.label1.Text = "Внесете го матичниот број на вработениот";
 			// 
-			// textBox1
+			// mbgTB
 			// 
-			this.textBox1.Location = new System.Drawing.Point(5, 30);
-			this.textBox1.Name = "textBox1";
-			this.textBox1.Size = new System.Drawing.Size(240, 20);
-			this.textBox1.TabIndex = 1;
-			this.textBox1.Text = "";
-			this.textBox1.KeyDown+=new KeyEventHandler(mbgKeyDown);
+			this.mbgTB.Location = new System.Drawing.Point(5, 30);
+			this.mbgTB.Name = "mbgTB";
+			this.mbgTB.Size = new System.Drawing.Size(240, 20);
+			this.mbgTB.TabIndex = 1;
+			this.mbgTB.Text = "";
+			this.mbgTB.KeyDown+=new KeyEventHandler(mbgKeyDown);
 			// 
-			// button1
+			// najdiBtn
 			// 
-			this.button1.Location = new System.Drawing.Point(25, 60);
-			this.button1.Name = "button1";
-			this.button1.TabIndex = 2;
-			this.button1.Text = "Најди";
-			this.button1.Click += new System.EventHandler(this.button1_Click);
+			this.najdiBtn.Location = new System.Drawing.Point(25, 60);
+			this.najdiBtn.Name = "najdiBtn";
+			this.najdiBtn.TabIndex = 2;
+			this.najdiBtn.Text = "Најди";
+			this.najdiBtn.Click += new System.EventHandler(this.najdiBtn_Click);
 			// 
-			// button2
+			// otkaziBtn
 			// 
-			this.button2.Location = new System.Drawing.Point(150, 60);
-			this.button2.Name = "button2";
-			this.button2.TabIndex = 3;
-			this.button2.Text = "Откажи";
-			this.button2.Click += new System.EventHandler(this.button2_Click);
+			this.otkaziBtn.Location = new System.Drawing.Point(150, 60);
+			this.otkaziBtn.Name = "otkaziBtn";
+			this.otkaziBtn.TabIndex = 3;
+			this.otkaziBtn.Text = "Откажи";
+			this.otkaziBtn.Click += new System.EventHandler(this.otkaziBtn_Click);
 			// 
 			// BarajMBG
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(254, 91);
-			this.Controls.Add(this.button2);
-			this.Controls.Add(this.button1);
-			this.Controls.Add(this.textBox1);
+			this.Controls.Add(this.otkaziBtn);
+			this.Controls.Add(this.najdiBtn);
+			this.Controls.Add(this.mbgTB);
 			this.Controls.Add(this.label1);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
 			this.MaximizeBox = false;
@@ -109,12 +109,12 @@ namespace WindowsApplication1
 		}
 		#endregion
 
-		private void button2_Click(object sender, System.EventArgs e)
+		private void otkaziBtn_Click(object sender, System.EventArgs e)
 		{
 			this.Close();
 		}
 
-		private void button1_Click(object sender, System.EventArgs e)
+		private void najdiBtn_Click(object sender, System.EventArgs e)
 		{
 			click();
 		}
@@ -127,15 +127,15 @@ namespace WindowsApplication1
 
 		private void click()
 		{
-			if(!prev.Equals(textBox1.Text))
+			if(!prev.Equals(mbgTB.Text))
 			{
 				findnext=1;
-				prev=textBox1.Text;
+				prev=mbgTB.Text;
 			}
-			if(parent.barajMBG(textBox1.Text,findnext))
+			if(parent.barajMBG(mbgTB.Text,findnext))
 				findnext++;
 			else
-				textBox1.Focus();
+				mbgTB.Focus();
 		}
 
 	}

@@ -13,7 +13,7 @@ namespace WindowsApplication1
 	/// </summary>
 	public class Dialog : System.Windows.Forms.Form
 	{
-		private System.Windows.Forms.Button button;
+		private System.Windows.Forms.Button btnZatvori;
 		private System.Data.DataSet greski = new System.Data.DataSet("Greski");
 		private System.Data.DataSet err =new System.Data.DataSet("Errors");
 		private System.ComponentModel.Container components = null;
@@ -21,7 +21,7 @@ namespace WindowsApplication1
 
         int brStr = 1;
 
-        private Button button1;
+        private Button btnZapisi;
 
         private DataGrid greskiDG;
         private Form1 form1;
@@ -326,8 +326,8 @@ namespace WindowsApplication1
 		/// </summary>
 		private void InitializeComponent()
 		{
-            this.button = new System.Windows.Forms.Button();
-            this.button1 = new System.Windows.Forms.Button();
+            this.btnZatvori = new System.Windows.Forms.Button();
+            this.btnZapisi = new System.Windows.Forms.Button();
             this.greskiDG = new System.Windows.Forms.DataGrid();
             this.helpProvider1 = new System.Windows.Forms.HelpProvider();
             this.btnPrint = new System.Windows.Forms.Button();
@@ -337,22 +337,22 @@ namespace WindowsApplication1
             ((System.ComponentModel.ISupportInitialize)(this.greskiDG)).BeginInit();
             this.SuspendLayout();
             // 
-            // button
+            // btnZatvori
             // 
-            this.button.Location = new System.Drawing.Point(432, 432);
-            this.button.Name = "button";
-            this.button.TabIndex = 2;
-            this.button.Text = "Затвори";
-            this.button.Click += new System.EventHandler(this.button_Click);
+            this.btnZatvori.Location = new System.Drawing.Point(432, 432);
+            this.btnZatvori.Name = "btnZatvori";
+            this.btnZatvori.TabIndex = 2;
+            this.btnZatvori.Text = "Затвори";
+            this.btnZatvori.Click += new System.EventHandler(this.btnZatvori_Click);
             // 
-            // button1
+            // btnZapisi
             // 
-            this.button1.Location = new System.Drawing.Point(872, 432);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(104, 23);
-            this.button1.TabIndex = 3;
-            this.button1.Text = "Запиши во фајл";
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.btnZapisi.Location = new System.Drawing.Point(872, 432);
+            this.btnZapisi.Name = "btnZapisi";
+            this.btnZapisi.Size = new System.Drawing.Size(104, 23);
+            this.btnZapisi.TabIndex = 3;
+            this.btnZapisi.Text = "Запиши во фајл";
+            this.btnZapisi.Click += new System.EventHandler(this.btnZapisi_Click);
             // 
             // greskiDG
             // 
@@ -404,8 +404,8 @@ namespace WindowsApplication1
             this.ClientSize = new System.Drawing.Size(990, 466);
             this.Controls.Add(this.btnPrint);
             this.Controls.Add(this.greskiDG);
-            this.Controls.Add(this.button1);
-            this.Controls.Add(this.button);
+            this.Controls.Add(this.btnZapisi);
+            this.Controls.Add(this.btnZatvori);
             this.Cursor = System.Windows.Forms.Cursors.Hand;
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.Fixed3D;
             this.helpProvider1.SetHelpNavigator(this, System.Windows.Forms.HelpNavigator.Topic);
@@ -421,7 +421,7 @@ namespace WindowsApplication1
 		}
 		#endregion
 
-		private void button_Click(object sender, System.EventArgs e)
+		private void btnZatvori_Click(object sender, System.EventArgs e)
 		{
 			this.Hide();
 			form1.greskiDG.Visible=false;
@@ -478,7 +478,7 @@ namespace WindowsApplication1
         return true;
         }
 
-		private void button1_Click(object sender, System.EventArgs e)
+		private void btnZapisi_Click(object sender, System.EventArgs e)
 		{
             if (zapisi_vo_fajl())
             MessageBox.Show(this, "Табелата со грешки е запишана во фајлот Greski_pri_proverka.txt", "УЈП-Запишување на грешки", MessageBoxButtons.OK, MessageBoxIcon.Information); 

@@ -92,10 +92,10 @@ namespace WindowsApplication1
             this.greskiBtn = new System.Windows.Forms.Button();
             this.pratiBtn = new System.Windows.Forms.Button();
             this.closeBtn = new System.Windows.Forms.Button();
-            this.button1 = new System.Windows.Forms.Button();
+            this.zapisiBtn = new System.Windows.Forms.Button();
             this.sortBtn = new System.Windows.Forms.Button();
-            this.button2 = new System.Windows.Forms.Button();
-            this.button3 = new System.Windows.Forms.Button();
+            this.mesecniBtn = new System.Windows.Forms.Button();
+            this.izbrisiBtn = new System.Windows.Forms.Button();
             this.disketa = new System.Windows.Forms.Button();
             this.search = new System.Windows.Forms.Button();
             this.helpBtn = new System.Windows.Forms.Button();
@@ -637,13 +637,13 @@ namespace WindowsApplication1
             this.greskiBtn.Click += new System.EventHandler(this.greskiBtn_Click);
             this.greskiBtn.Enabled = false;
             // 
-            // button1
+            // zapisiBtn
             // 
-            this.button1.Location = new System.Drawing.Point(260, 682);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(140, 24);
-            this.button1.Text = "Запиши меѓу состојба";
-            this.button1.Click += new System.EventHandler(this.zapisi_megu_sostojba);
+            this.zapisiBtn.Location = new System.Drawing.Point(260, 682);
+            this.zapisiBtn.Name = "zapisiBtn";
+            this.zapisiBtn.Size = new System.Drawing.Size(140, 24);
+            this.zapisiBtn.Text = "Запиши меѓу состојба";
+            this.zapisiBtn.Click += new System.EventHandler(this.zapisi_megu_sostojba);
             // 
             // pratiBtn
             // 
@@ -654,21 +654,21 @@ namespace WindowsApplication1
             this.pratiBtn.Click += new System.EventHandler(this.pratiBtn_Click);
             this.pratiBtn.Enabled = false;
             // 
-            // button2
+            // mesecniBtn
             // 
-            this.button2.Location = new System.Drawing.Point(490, 682);
-            this.button2.Name = "button2";
-            this.button2.Size = new System.Drawing.Size(130, 24);
-            this.button2.Text = "Месечни параметри";
-            this.button2.Click += new System.EventHandler(this.mesecni_Click);
+            this.mesecniBtn.Location = new System.Drawing.Point(490, 682);
+            this.mesecniBtn.Name = "mesecniBtn";
+            this.mesecniBtn.Size = new System.Drawing.Size(130, 24);
+            this.mesecniBtn.Text = "Месечни параметри";
+            this.mesecniBtn.Click += new System.EventHandler(this.mesecni_Click);
             // 
-            // button3
+            // izbrisiBtn
             // 
-            this.button3.Location = new System.Drawing.Point(625, 682);
-            this.button3.Name = "button3";
-            this.button3.Size = new System.Drawing.Size(80, 24);
-            this.button3.Text = "Избриши";
-            this.button3.Click += new System.EventHandler(this.izbrisi_click);
+            this.izbrisiBtn.Location = new System.Drawing.Point(625, 682);
+            this.izbrisiBtn.Name = "izbrisiBtn";
+            this.izbrisiBtn.Size = new System.Drawing.Size(80, 24);
+            this.izbrisiBtn.Text = "Избриши";
+            this.izbrisiBtn.Click += new System.EventHandler(this.izbrisi_click);
             // 
             // disketa
             // 
@@ -737,10 +737,10 @@ namespace WindowsApplication1
             this.Controls.Add(this.vcitajBtn);
             this.Controls.Add(this.proveriBtn);
             this.Controls.Add(this.greskiBtn);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.zapisiBtn);
             this.Controls.Add(this.pratiBtn);
-            this.Controls.Add(this.button2);
-            this.Controls.Add(this.button3);
+            this.Controls.Add(this.mesecniBtn);
+            this.Controls.Add(this.izbrisiBtn);
             this.Controls.Add(this.disketa);
             this.Controls.Add(this.helpBtn);
             this.Controls.Add(this.closeBtn);

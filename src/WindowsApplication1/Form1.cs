@@ -244,7 +244,7 @@ namespace WindowsApplication1
         private System.Windows.Forms.Label[] del4;
         private System.Windows.Forms.OpenFileDialog openFileDialog1;
         private System.Windows.Forms.Button closeBtn;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button zapisiBtn;
         private System.Windows.Forms.Button sortBtn;
         private System.Windows.Forms.HScrollBar hScrollBar1;
         private System.Windows.Forms.Panel panel2;
@@ -254,8 +254,8 @@ namespace WindowsApplication1
         private System.Windows.Forms.Label label59;
         private System.Windows.Forms.Label label64;
         private System.Windows.Forms.HelpProvider helpProvider1;
-        private System.Windows.Forms.Button button2;
-        private System.Windows.Forms.Button button3;
+        private System.Windows.Forms.Button mesecniBtn;
+        private System.Windows.Forms.Button izbrisiBtn;
         private System.Windows.Forms.Button disketa;
         private System.Windows.Forms.Button search;
         private System.Windows.Forms.ComboBox disk;
