@@ -132,17 +132,17 @@ namespace Encode
 
                 AppendFileBytes(encContent, keyenc, keyenc.Length);
                 pd.faza("Потпишување со дигитален потпис", 2);
-                string prk = readfile(content);
+                string tekst = readfile(content);
 
-                if (SignFile(prk, encContent, pfxFile, pfxPassword))
+                if (SignFile(tekst, encContent, pfxFile, pfxPassword))
                 {
                     using (FileStream fileOut = new FileStream(encContent, FileMode.Append, FileAccess.Write))
-                    using (CryptoStream csDec = new CryptoStream(fileOut, desProvider.CreateEncryptor(), CryptoStreamMode.Write))
+                    using (CryptoStream csEnc = new CryptoStream(fileOut, desProvider.CreateEncryptor(), CryptoStreamMode.Write))
                     {
                         int nbytes;
                         pd.faza("Енкриција на содржината", 2);
                         while ((nbytes = fileIn.Read(buffer, 0, buffer.Length)) > 0)
-                            csDec.Write(buffer, 0, nbytes);
+                            csEnc.Write(buffer, 0, nbytes);
                     }
                     return true;
                 }
@@ -180,7 +180,7 @@ namespace Encode
             return rslt;
         }
 
-        private bool SignFile(string prk,string encContent, string pfxFile, string pfxPassword)
+        private bool SignFile(string tekst,string encContent, string pfxFile, string pfxPassword)
         {
             SignedData signer = new SignedDataClass();
             Signer signerId = new SignerClass();
@@ -206,14 +206,14 @@ namespace Encode
             }
 
                 signerId.Certificate = CertToSign;
-                signer.Content = prk;
+                signer.Content = tekst;
                 digPotpis = signer.Sign(signerId, true, CAPICOM_ENCODING_TYPE.CAPICOM_ENCODE_ANY);
                 using (FileStream fileOut = new FileStream(encContent, FileMode.Append, FileAccess.Write))
                 {
                     byte[] potpis = Encoding.GetEncoding(1251).GetBytes(digPotpis);
-                    byte[] pots = Encoding.GetEncoding(1251).GetBytes((potpis.Length).ToString().PadLeft(5, '0'));
+                    byte[] dolzinaPotpis = Encoding.GetEncoding(1251).GetBytes((potpis.Length).ToString().PadLeft(5, '0'));
 
-                    fileOut.Write(pots, 0, pots.Length);
+                    fileOut.Write(dolzinaPotpis, 0, dolzinaPotpis.Length);
                     fileOut.Write(potpis, 0, potpis.Length);
                 }
                 if (digPotpis != null) return true;
