@@ -89,7 +89,7 @@ namespace WindowsApplication1
         /// </summary>
         private void updatefields(string info, bool rowReNumber)
         {
-            int i, j;                                   
+            int i;
 
             this.statusInfo(info);
 

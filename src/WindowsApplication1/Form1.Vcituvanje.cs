@@ -241,7 +241,7 @@ namespace WindowsApplication1
 						privPrefiks = inputFile.Substring(i, 9);
 						prefiks = inputFile.Substring(i, 4);
 					}
-					catch(Exception ex)
+					catch(Exception)
 					{
 						prefiks = privPrefiks = "";
 					}
