@@ -56,6 +56,10 @@ namespace Tests
                 {
                     timer.Stop();
                     foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Dispose();
+                    // libgdiplus is not safe across threads: the test's fonts and brushes are freed
+                    // here, while this thread waits, not by the finalizer during the next test
+                    GC.Collect();
+                    GC.WaitForPendingFinalizers();
                     File.WriteAllText(parametri, pred);
                     done.Set();
                 }
