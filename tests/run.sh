@@ -8,11 +8,10 @@ log=$(mktemp)
 # Mono's libgdiplus now and then crashes (in pango, or freeing at exit), and Mono then hangs in its
 # crash report: the run is killed there, or at its time limit, and a run that crashed is run again.
 for try in 1 2 3; do
-    : > "$log"
     xvfb-run -a -s "-screen 0 1280x1024x24" timeout -k 30 600 env MONO_IOMAP=all \
-        mono $out/xunit.console.exe $out/Tests.dll -parallel none -noshadow 2>&1 |
+        mono $out/xunit.console.exe $out/Tests.dll -parallel none -noshadow 2>&1 | tee "$log" |
         while IFS= read -r line; do
-            echo "$line" | tee -a "$log"
+            echo "$line"
             [[ $line == *"Native Crash Reporting"* ]] && pkill -KILL -f "^mono $out/xunit.console.exe"
         done
     rc=${PIPESTATUS[0]}
