@@ -81,20 +81,24 @@ namespace Tests
         {
             Ui.Run(() =>
             {
-                Form1 f = Loaded();
-                f.detailDG.CurrentCell = new DataGridCell(1, f.mapField2Grid("3.7."));
-                Application.DoEvents();
-                foreach (string vrednost in new[] { "30000", "7" })
+                // a loaded row, and the row being added under the sample's five
+                foreach (int red in new[] { 1, 5 })
                 {
-                    DataGridTextBox kelija = f.detailDG.Controls.OfType<DataGridTextBox>().Single(t => t.Visible);
-                    kelija.Text = vrednost;
-                    kelija.IsInEditOrNavigateMode = false;
-                    Ui.Call(f.detailDG, "ProcessDialogKey", Keys.Tab);
+                    Form1 f = Loaded();
+                    f.detailDG.CurrentCell = new DataGridCell(red, f.mapField2Grid("3.7."));
                     Application.DoEvents();
+                    foreach (string vrednost in new[] { "30000", "7" })
+                    {
+                        DataGridTextBox kelija = f.detailDG.Controls.OfType<DataGridTextBox>().Single(t => t.Visible);
+                        kelija.Text = vrednost;
+                        kelija.IsInEditOrNavigateMode = false;
+                        Ui.Call(f.detailDG, "ProcessDialogKey", Keys.Tab);
+                        Application.DoEvents();
+                    }
+                    Assert.Equal(new DataGridCell(red, f.mapField2Grid("3.9.")), f.detailDG.CurrentCell);
+                    Assert.Equal("30000", f.detailDG[red, f.mapField2Grid("3.7.")]);
+                    Assert.Equal("7", f.detailDG[red, f.mapField2Grid("3.8.")]);
                 }
-                Assert.Equal(new DataGridCell(1, f.mapField2Grid("3.9.")), f.detailDG.CurrentCell);
-                Assert.Equal("30000", Ui.Grid(f).Rows[1][f.mapField2Grid("3.7.")]);
-                Assert.Equal("7", Ui.Grid(f).Rows[1][f.mapField2Grid("3.8.")]);
             });
         }
 

@@ -805,7 +805,7 @@ namespace WindowsApplication1
             MethodInvoker vratiKelija = delegate
             {
                 detailDG.CurrentCellChanged -= new System.EventHandler(this.promena_na_kelija);
-                if (detailDG.IsHandleCreated && !detailDG.CurrentCell.Equals(kelija) && kelija.RowNumber < myDataSet.Tables["DetailsTable"].Rows.Count) detailDG.CurrentCell = kelija;
+                if (detailDG.IsHandleCreated && !detailDG.CurrentCell.Equals(kelija) && kelija.RowNumber < detailDG.BindingContext[myDataSet, "DetailsTable"].Count) detailDG.CurrentCell = kelija;
                 detailDG.CurrentCellChanged += new System.EventHandler(this.promena_na_kelija);
             };
             vratiKelija();
